@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Media.Imaging;
+using System.Windows.Data;
+using GarmeVia;
+
+namespace FenroBexBlack
+{
+    public class ConvertListToImage30 : IValueConverter
+    {
+        /// <summary>
+        /// Only the first file in the list is used as the picture. An empty list gives the noPoster
+        /// image. A null or non-IList value makes the List copy throw.
+        /// </summary>
+        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            IList<FENROBEXBasicFileClass> l = value as IList<FENROBEXBasicFileClass>;
+            List<FENROBEXBasicFileClass> list = new List<FENROBEXBasicFileClass>(l);
+
+
+            if (list.Count > 0)
+            {
+                BitmapImage bi = new BitmapImage();
+                bi.BeginInit();
+                // Decoding at 30 pixels wide keeps memory small. The height scales to keep the
+                // aspect ratio.
+                bi.DecodePixelWidth = 30;
+                // Unlike the 90-wide converter, this uses the default cache option rather than
+                // OnLoad.
+                bi.CacheOption = BitmapCacheOption.Default;
+                bi.UriSource = new Uri(list[0].FileFullPath);
+                bi.EndInit();
+                return bi;
+            }
+            else
+                return new BitmapImage(new Uri("Images/noPoster.jpg", UriKind.Relative));
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace GarmeVia
+{
+    /// <summary>
+    /// Has no members yet.
+    /// </summary>
+    public class Converters
+    {
+        public Converters()
+        {
+        }
+    }
+}
