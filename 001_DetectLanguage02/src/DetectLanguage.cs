@@ -22,6 +22,9 @@ namespace DetectLanguage02
         private long _RequestsLimit = 0;
 
         private bool _IsLimitReach = false;
+
+        /// <summary>The service's address; DETECTLANGUAGE_URL points it elsewhere (e.g. the stand-in server).</summary>
+        public static string ServiceUrl { get; set; } = Environment.GetEnvironmentVariable("DETECTLANGUAGE_URL") ?? "https://ws.detectlanguage.com/0.2/";
         
         public DetectLanguage(string ApiKey)
         {
@@ -41,7 +44,7 @@ namespace DetectLanguage02
             Query = Query.Replace(" ", "+");
             try
             {
-                string StrResults = GetStringFromUrl(string.Format("https://ws.detectlanguage.com/0.2/detect?q={0}&key={1}", EncodeQuery(Query), EncodeValue(API_KEY)));
+                string StrResults = GetStringFromUrl(string.Format(ServiceUrl + "detect?q={0}&key={1}", EncodeQuery(Query), EncodeValue(API_KEY)));
                 JsonTextReader jr = new JsonTextReader(new StringReader(StrResults));
                 JObject Objs = (JObject)new JsonSerializer().Deserialize(jr);
                 LanguagePool LP = new LanguagePool();
@@ -77,7 +80,7 @@ namespace DetectLanguage02
             // The "demo" key skips the status call, so the limits stay zero and SmartDetect falls
             // back to 100.
             if (API_KEY == "demo") { IsLimitReach = false; return; }
-            string StrResults = GetStringFromUrl(string.Format("https://ws.detectlanguage.com/0.2/user/status?key={0}", EncodeValue(API_KEY)));
+            string StrResults = GetStringFromUrl(string.Format(ServiceUrl + "user/status?key={0}", EncodeValue(API_KEY)));
             JsonTextReader jr = new JsonTextReader(new StringReader(StrResults));
             JObject Objs = (JObject)new JsonSerializer().Deserialize(jr);
             _Bytes = Convert.ToInt64(Objs["bytes"].ToString());

@@ -34,7 +34,7 @@ namespace FENROBEX
 
             _listView_Titles.SelectionMode = SelectionMode.Single;
             _listView_Titles.ItemsSource = null;
-            _movies = new ObservableCollection<FENROBEXMovie>();
+            _movies = new ObservableCollection<FenrobexMovie>();
             _Selected = -1;
             _dockPanel.Children.Add(_details);
 
@@ -80,7 +80,7 @@ namespace FENROBEX
                 var mediaCodes = new List<string>(GlobalVars.TheHost.LoadMoviesCodes());
                 foreach (string mo in mediaCodes)
                 {
-                    var m = new FENROBEXMovie(mo);
+                    var m = new FenrobexMovie(mo);
                     var task = Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal,
                       new ThreadStart(delegate
                       {
@@ -100,7 +100,7 @@ namespace FENROBEX
                   new ThreadStart(delegate
                       {
                           _listView_Titles.ItemsSource = null;
-                          _movies = new ObservableCollection<FENROBEXMovie>(_movies.OrderBy(m => m.MovieTitle));
+                          _movies = new ObservableCollection<FenrobexMovie>(_movies.OrderBy(m => m.MovieTitle));
                           _listView_Titles.ItemsSource = _movies;
                       }));
                 SetUpdateStatus(false);
@@ -130,7 +130,7 @@ namespace FENROBEX
                             _listView_Titles.ItemsSource = null;
                             // A load always starts from an empty collection bound to the list, so
                             // old entries disappear while the progress bar is shown.
-                            _movies = new ObservableCollection<FENROBEXMovie>();
+                            _movies = new ObservableCollection<FenrobexMovie>();
                             _listView_Titles.ItemsSource = _movies;
                             _ProgBar.Value = 0;
                         }
@@ -209,7 +209,7 @@ namespace FENROBEX
 
         private bool _loading = false;
         private Control_MovieDetails _details;
-        private ObservableCollection<FENROBEXMovie> _movies;
+        private ObservableCollection<FenrobexMovie> _movies;
         private int _Selected;
 
         private delegate void ThreadHandler(int index);

@@ -14,7 +14,6 @@ using System.Windows.Threading;
 
 using TheMovieDBV3;
 using System.Diagnostics;
-using SQLite;
 
 
 namespace FENROBEX
@@ -26,12 +25,12 @@ namespace FENROBEX
         /// The movie currently shown; null while nothing is loaded, in which case the details
         /// handler unloads instead of saving.
         /// </summary>
-        private GarmeVia.FENROBEXMovie _movie;
+        private GarmeVia.FenrobexMovie _movie;
         /// <summary>
         /// Backs the list view; selection indexes from the list are used directly as indexes into
         /// this collection, so the two must always be replaced together.
         /// </summary>
-        private ObservableCollection<GarmeVia.FENROBEXBasicFileClass> _files;
+        private ObservableCollection<GarmeVia.FenroBexBasicFile> _files;
         private GarmeVia.WindowControl _ctrl;
         private GarmeVia.WindowControl _ctrl_selectFile;
 
@@ -134,7 +133,7 @@ namespace FENROBEX
             // finishes.
             _Grid_main.IsEnabled = true;
             ClearStatus();
-            _movie = new GarmeVia.FENROBEXMovie(MovieID);
+            _movie = new GarmeVia.FenrobexMovie(MovieID);
             SetMovie();
         }
 
@@ -154,7 +153,7 @@ namespace FENROBEX
             _txtbox_year.Clear();
             _listBox_cast.Items.Clear();
             _image.Source = null;
-            _files = new ObservableCollection<GarmeVia.FENROBEXBasicFileClass>();
+            _files = new ObservableCollection<GarmeVia.FenroBexBasicFile>();
             _listView.ItemsSource = _files;
         }
 
@@ -189,7 +188,7 @@ namespace FENROBEX
                 _txtbox_tagline.Text = _movie.Tagline;
                 _txtbox_writers.Text = _movie.MovieWriters;
                 _txtbox_year.Text = _movie.MovieYear;
-                _files = new ObservableCollection<GarmeVia.FENROBEXBasicFileClass>(_movie.Files);
+                _files = new ObservableCollection<GarmeVia.FenroBexBasicFile>(_movie.Files);
                 _listView.ItemsSource = _files;
                 _listBox_cast.Items.Clear();
                 foreach (string cast in _movie.Cast)
@@ -231,7 +230,7 @@ namespace FENROBEX
         {
             int Index = _listView.SelectedIndex;
             if (Index == -1) return;
-            GarmeVia.FENROBEXBasicFileClass file = _files[Index];
+            GarmeVia.FenroBexBasicFile file = _files[Index];
             GlobalVars.TheHost.PlayFile(file.FileFullPath);
 
         }
@@ -242,7 +241,7 @@ namespace FENROBEX
             // The remove button is only enabled while a row is selected, so the index is expected
             // not to be -1 here.
             int SelectecIndex = _listView.SelectedIndex;
-            GarmeVia.FENROBEXBasicFileClass file = _files[SelectecIndex];
+            GarmeVia.FenroBexBasicFile file = _files[SelectecIndex];
             // Removing the cover file is only allowed when another image can take its place; the
             // first other image in the list becomes the new cover.
             if (file.FileID == _movie.CoverID)
@@ -251,6 +250,7 @@ namespace FENROBEX
                 if (_files.Where(z => z.FileType == (int)GarmeVia.FENROBEXFileTypes.FileTypeImage && z.FileID != file.FileID).Count() > 0)
                 {
                     _movie.CoverID = _files.Where(z => z.FileType == (int)GarmeVia.FENROBEXFileTypes.FileTypeImage && z.FileID != file.FileID).First().FileID;
+                    GlobalVars.TheHost.FenroBexSystem.MoviesInterop.UpdateMovie(_movie);
                 }
                 else
                 {
@@ -262,7 +262,7 @@ namespace FENROBEX
             GlobalVars.TheHost.RemoveFileFromDataBase(file.FileID);
             // The movie is rebuilt from its code so that its file lists reflect the database after
             // the removal.
-            _movie = new FENROBEXMovie(_movie.MovieCode);
+            _movie = new FenrobexMovie(_movie.MovieCode);
             SetMovie();
         }
 
@@ -286,14 +286,14 @@ namespace FENROBEX
                         // The duplicate check compares full paths exactly, so the same file chosen
                         // with different letter case is added again.
                         if (_movie.MovieFiles.Where(z => z.FileFullPath == str).Count() == 0)
-                            GarmeVia.FENROBEXBasicFileClass.AddNewFenrobexBasicFile(str, FENROBEXFileTypes.FileTypeVideo, _movie.MovieCode);
+                            GarmeVia.FenroBexBasicFile.AddNewFenrobexBasicFile(str, FENROBEXFileTypes.FileTypeVideo, _movie.MovieCode);
                         else
                             GarmeVia.GlobalVars.TheHost.ShowMessage("Movie file allready added", "Warning");
                     }
                     else if (GlobalVars.TheHost.SystemVars.GetVar("SubtitleType").IndexOf(Path.GetExtension(str).ToLower()) != -1)
                     {
                         if (_movie.SubtitleFiles.Where(z => z.FileFullPath == str).Count() == 0)
-                            GarmeVia.FENROBEXBasicFileClass.AddNewFenrobexBasicFile(str, FENROBEXFileTypes.FileTypeSubtitle, _movie.MovieCode);
+                            GarmeVia.FenroBexBasicFile.AddNewFenrobexBasicFile(str, FENROBEXFileTypes.FileTypeSubtitle, _movie.MovieCode);
                         else
                             GarmeVia.GlobalVars.TheHost.ShowMessage("Subtitle file allready added", "Warning");
                     }
@@ -301,13 +301,13 @@ namespace FENROBEX
                     else if (GlobalVars.TheHost.SystemVars.GetVar("ImageType").IndexOf(Path.GetExtension(str).ToLower()) != -1)
                     {
                         if (_movie.ImageFiles.Where(z => z.FileFullPath == str).Count() == 0)
-                            GarmeVia.FENROBEXBasicFileClass.AddNewFenrobexBasicFile(str, FENROBEXFileTypes.FileTypeImage, _movie.MovieCode);
+                            GarmeVia.FenroBexBasicFile.AddNewFenrobexBasicFile(str, FENROBEXFileTypes.FileTypeImage, _movie.MovieCode);
                         else
                             GarmeVia.GlobalVars.TheHost.ShowMessage("Image file allready added", "Warning");
                     }
 
                 }
-                _movie = new FENROBEXMovie(_movie.MovieCode);
+                _movie = new FenrobexMovie(_movie.MovieCode);
                 SetMovie();
             }
         }
@@ -337,18 +337,18 @@ namespace FENROBEX
             if (GlobalVars.TheHost.SystemVars.GetVar("VideoType").IndexOf(Path.GetExtension(str).ToLower()) != -1)
             {
                 if (_movie.MovieFiles.Where(z => z.FileFullPath.ToLower() == str).Count() == 0)
-                    GarmeVia.FENROBEXBasicFileClass.AddNewFenrobexBasicFile(str, FENROBEXFileTypes.FileTypeVideo, _movie.MovieCode);
+                    GarmeVia.FenroBexBasicFile.AddNewFenrobexBasicFile(str, FENROBEXFileTypes.FileTypeVideo, _movie.MovieCode);
                 else
                     GarmeVia.GlobalVars.TheHost.ShowMessage("Movie file allready added", "Warning");
             }
             else if (GlobalVars.TheHost.SystemVars.GetVar("SubtitleType").IndexOf(Path.GetExtension(str).ToLower()) != -1)
             {
                 if (_movie.SubtitleFiles.Where(z => z.FileFullPath.ToLower() == str).Count() == 0)
-                    GarmeVia.FENROBEXBasicFileClass.AddNewFenrobexBasicFile(str, FENROBEXFileTypes.FileTypeSubtitle, _movie.MovieCode);
+                    GarmeVia.FenroBexBasicFile.AddNewFenrobexBasicFile(str, FENROBEXFileTypes.FileTypeSubtitle, _movie.MovieCode);
                 else
                     GarmeVia.GlobalVars.TheHost.ShowMessage("Subtitle file allready added", "Warning");
             }
-            _movie = new FENROBEXMovie(_movie.MovieCode);
+            _movie = new FenrobexMovie(_movie.MovieCode);
             SetMovie();
         }
 
@@ -386,11 +386,8 @@ namespace FENROBEX
             // The drive ID is recalculated because the new path may be on a different drive than
             // the old cover.
             file.DiskID = TOOLS.GetDriveID(file.FilePath);
-            using (var cnn = new SQLiteConnection(GlobalVars.TheHost.SystemVars.DataBaseLocal, false))
-            {
-                cnn.Update(file, typeof(GarmeVia.FENROBEXBasicFileClass));
-            }
-            _movie = new GarmeVia.FENROBEXMovie(_movie.MovieCode);
+            GlobalVars.TheHost.FenroBexSystem.FilesInterop.UpdateFile(file);
+            _movie = new GarmeVia.FenrobexMovie(_movie.MovieCode);
             SetMovie();
 
         }
@@ -422,10 +419,7 @@ namespace FENROBEX
             _movie.MovieYear = webmovie.Year;
             _movie.Tagline = webmovie.Tagline;
 
-            using (var cnn = new SQLiteConnection(GlobalVars.TheHost.SystemVars.DataBaseLocal, false))
-            {
-                cnn.Update(_movie, typeof(GarmeVia.FENROBEXBasicMovieClass));
-            }
+            GlobalVars.TheHost.FenroBexSystem.MoviesInterop.UpdateMovie(_movie);
             // SetMovie enables and disables controls, so it has to be invoked on the UI thread; it
             // also clears the wait state set by the reload button.
             this.Dispatcher.BeginInvoke(DispatcherPriority.Send, new ThreadStart(() =>
@@ -459,12 +453,9 @@ namespace FENROBEX
             _movie.MovieWriters = _txtbox_writers.Text;
             _movie.MovieYear = _txtbox_year.Text;
             _movie.Tagline = _txtbox_tagline.Text;
-            // Only the basic movie columns are written, through the FENROBEXBasicMovieClass table
-            // mapping.
-            using (var cnn = new SQLiteConnection(GlobalVars.TheHost.SystemVars.DataBaseLocal, false))
-            {
-                cnn.Update(_movie, typeof(GarmeVia.FENROBEXBasicMovieClass));
-            }
+            // Only the basic movie columns are written, through MoviesInterop's FenroBexBasicMovie
+            // table mapping.
+            GlobalVars.TheHost.FenroBexSystem.MoviesInterop.UpdateMovie(_movie);
 
         }
 

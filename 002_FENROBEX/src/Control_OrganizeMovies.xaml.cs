@@ -25,7 +25,7 @@ namespace FENROBEX
         private bool IsLoading = false;
 
         List<FENROBEXFile>       ListFiles;
-        List<FENROBEXMovie>      Movies;
+        List<FenrobexMovie>      Movies;
 
         FENROBEXOrganizeRules    _rules;
 
@@ -94,13 +94,13 @@ namespace FENROBEX
         {
             try
             {
-                Movies = new List<FENROBEXMovie>();
+                Movies = new List<FenrobexMovie>();
 
                 AddListBoxEntry("Loading movies...");
 
                 #region Load data from Data Base
 
-                foreach (FENROBEXMovie movie in GlobalVars.TheHost.LoadMovies())
+                foreach (FenrobexMovie movie in GlobalVars.TheHost.LoadMovies())
                 {
                     // Only available movies that are not yet organized are considered; everything
                     // else is left alone.
@@ -119,7 +119,7 @@ namespace FENROBEX
 
                 int count = 0;
 
-                foreach (FENROBEXMovie movie in Movies)
+                foreach (FenrobexMovie movie in Movies)
                 {
                     // Progress is reported before the increment, so with 4 movies the bar shows 0
                     // through 3 and never reaches the maximum here.

@@ -1,7 +1,9 @@
 using System.Collections.ObjectModel;
+using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using GarmeVia;
+using Microsoft.Win32;
 
 namespace FENROBEX
 {
@@ -68,8 +70,19 @@ namespace FENROBEX
 
             LoadPlugins();
         }
+        /// <summary>
+        /// Copies the chosen plug-in assembly into the plug-ins folder; the list then shows its
+        /// plug-ins, active and initialized.
+        /// </summary>
         public void InstallClick(object sender, RoutedEventArgs e)
-        { 
+        {
+            OpenFileDialog dialog = new OpenFileDialog();
+            dialog.Filter = "Plugin (*.dll)|*.dll";
+            if (dialog.ShowDialog() != true) return;
+
+            File.Copy(dialog.FileName, Path.Combine(FenrobexFoldersEnum.PluginsFolder.Value(), Path.GetFileName(dialog.FileName)), true);
+
+            LoadPlugins();
         }
         /// <summary>
         /// Uninstalls, queues the plugin file for deletion and deactivates it if active, all before

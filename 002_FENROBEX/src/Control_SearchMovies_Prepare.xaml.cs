@@ -313,9 +313,9 @@ namespace FENROBEX
         {
             if (!GlobalVars.TheHost.MovieExistInDataBase(TheMovie.MovieId))
             {
-                FENROBEXBasicMovieClass T_movieDB = TheMovie.GetFenroBexMovieClass;
+                FenroBexBasicMovie T_movieDB = TheMovie.GetFenroBexMovieClass;
                 TheMovie.Cover.DownloadOriginalFile();
-                FENROBEXBasicFileClass T_coverDB = TheMovie.Cover.GetFenroBexImageClass();
+                FenroBexBasicFile T_coverDB = TheMovie.Cover.GetFenroBexImageClass();
                 T_coverDB.MovieCode = T_movieDB.MovieCode;
                 T_coverDB.FileID = GlobalVars.TheHost.AddNewFileToDataBase(T_coverDB);
                 if (T_coverDB.FileID == -1)
@@ -332,7 +332,7 @@ namespace FENROBEX
             }
             // Reached both for new movies and for movies already in the database, so a further
             // file for a known movie is still linked to it.
-            FENROBEXBasicFileClass.AddNewFenrobexBasicFile(File.FilePath, FENROBEXFileTypes.VIDEO, TheMovie.MovieId, 0);
+            FenroBexBasicFile.AddNewFenrobexBasicFile(File.FilePath, FENROBEXFileTypes.VIDEO, TheMovie.MovieId, 0);
             _reporter.AddSucess(File, TheMovie.MovieId);
         }
 
@@ -349,14 +349,14 @@ namespace FENROBEX
                 int language = 0;
                 if (Extensions.ToBool(GlobalVars.TheHost.SystemVars.GetVar("FenroBex_UseLangDetector"))) language = GetLanguage(File.FilePath);
 
-                FENROBEXMovie T_FenrobexMovie = new FENROBEXMovie(TheMovie.MovieId);
+                FenrobexMovie T_FenrobexMovie = new FenrobexMovie(TheMovie.MovieId);
                 if (T_FenrobexMovie.ContainsSubtitle(ISO639_1.LoadLanguage(language)))
                 {
                     AddListBoxEntry($"Movie {TheMovie.Title} already has a {ISO639_1.LoadLanguage(language).Country} Subtitle");
                 }
                 else
                 {
-                    FENROBEXBasicFileClass.AddNewFenrobexBasicFile(File.FilePath, FENROBEXFileTypes.SUBTITLE, TheMovie.MovieId, language);
+                    FenroBexBasicFile.AddNewFenrobexBasicFile(File.FilePath, FENROBEXFileTypes.SUBTITLE, TheMovie.MovieId, language);
                     _reporter.AddSucess(File, TheMovie.MovieId);
                 }
             }

@@ -104,13 +104,13 @@ namespace FENROBEX
             _list.Items.Add("**********************");
             _list.Items.Add(string.Format("New Movies Added {0}: ", NewMovies.Count));
             int cont =0;
-            FENROBEXMovie mov;
+            FenrobexMovie mov;
             foreach(string s in NewMovies)
             {
                 cont++;
-                // Each entry is a movie ID passed to FENROBEXMovie to read its title and year; the list
+                // Each entry is a movie ID passed to FenrobexMovie to read its title and year; the list
                 // is printed in insertion order, numbered from 1.
-                mov = new FENROBEXMovie(s);
+                mov = new FenrobexMovie(s);
                 _list.Items.Add(string.Format("{0}- {1} ({2})", cont, mov.MovieTitle, mov.MovieYear));
             }
             _list.Items.Add("**********************");
@@ -125,7 +125,7 @@ namespace FENROBEX
                 _list.Items.Add(f.FilePath);
                 // For added files Report holds the movie ID set by AddSucess, so it is read back
                 // here as a movie rather than printed as text.
-                mov = new FENROBEXMovie(f.Report);
+                mov = new FenrobexMovie(f.Report);
                 _list.Items.Add(string.Format("Identified as {0} ({1})", mov.MovieTitle, mov.MovieYear));
                 _list.Items.Add("*************");
             }

@@ -18,7 +18,7 @@ namespace FenroBexBlack
         {
             int temp = (int)value;
 
-            FENROBEXBasicFileClass file = GlobalVars.TheHost.GetFile(temp);
+            FenroBexBasicFile file = GlobalVars.TheHost.GetFile(temp);
 
             temp = file.FileIndex;
             
@@ -43,9 +43,9 @@ namespace FenroBexBlack
 
         private void SelectIndex(int FileID) 
         {
-            FENROBEXBasicFileClass file = GlobalVars.TheHost.GetFile(FileID);
+            FenroBexBasicFile file = GlobalVars.TheHost.GetFile(FileID);
 
-            FENROBEXMovie Movie = GlobalVars.TheHost.LoadMovie(file.MovieCode);
+            FenrobexMovie Movie = GlobalVars.TheHost.LoadMovie(file.MovieCode);
 
             // The picker offers 1 to the number of files of the movie. For example, 3 files give
             // 1, 2 and 3.

@@ -18,7 +18,7 @@ namespace FenroBexBlack
         {
             int temp = (int)value;
 
-            FENROBEXBasicFileClass file = GlobalVars.TheHost.GetFile(temp);
+            FenroBexBasicFile file = GlobalVars.TheHost.GetFile(temp);
 
             temp = file.ISO639_Code;
 
@@ -38,7 +38,7 @@ namespace FenroBexBlack
 
         private void SelectLanguage(int FileID) 
         {
-            FENROBEXBasicFileClass file = GlobalVars.TheHost.GetFile(FileID);
+            FenroBexBasicFile file = GlobalVars.TheHost.GetFile(FileID);
 
             // The picker lists all languages, sorted by Country.
             Control_SelectLanguage SelLanguage = new Control_SelectLanguage();

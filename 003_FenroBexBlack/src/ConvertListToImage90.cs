@@ -14,8 +14,8 @@ namespace FenroBexBlack
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            IList<FENROBEXBasicFileClass> l = value as IList<FENROBEXBasicFileClass>;
-            List<FENROBEXBasicFileClass> list = new List<FENROBEXBasicFileClass>(l);
+            IList<FenroBexBasicFile> l = value as IList<FenroBexBasicFile>;
+            List<FenroBexBasicFile> list = new List<FenroBexBasicFile>(l);
 
 
             if (list.Count > 0)

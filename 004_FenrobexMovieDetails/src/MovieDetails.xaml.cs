@@ -494,6 +494,20 @@ namespace FenrobexMovieDetails
 
             var select = FenrobexHost.GetHost.SelectOptions("Select File".Localize(), listOptions);
 
+            string path;
+            if (select == 0)
+            {
+                var dialog = new Microsoft.Win32.OpenFileDialog() { Filter = TOOLS.GetFilesFilter() };
+                if (dialog.ShowDialog() != true) return;
+                path = dialog.FileName;
+            }
+            else
+                path = files[select - 1];
+
+            // The new video file comes after the movie's others; a path already stored is refused.
+            FenrobexHost.GetHost.FenroBexSystem.FilesInterop.AddNewFile(path, _movieFiles.Count + 1, FENROBEXFileTypes.Video, _movieCode);
+            FenrobexHost.GetHost.FenroBexSystem.TempFiles.RemoveFile(path);
+            ReloadMovie();
         }
 
 

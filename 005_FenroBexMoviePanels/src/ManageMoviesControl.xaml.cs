@@ -43,6 +43,8 @@ namespace FenroBexMoviePanels
             // The details control comes from the host's status vars and is hosted in the
             // right-hand column; OnSelectionChange drives it by movie code.
             _details = FenrobexStatusVarsEnum.MetaDataControl.Value();
+            // There is one details control: it leaves an earlier Manage panel for this one.
+            (_details.Control?.Parent as Panel)?.Children.Remove(_details.Control);
             _grid_details.Children.Add(_details.Control);
 
             INIEvents();

@@ -23,7 +23,7 @@ namespace GarmeVia
             try
             {
                 if (FenrobexEnviromentVarsEnum.LanguageFile.Value() == "DEFAULT") return QUERY;
-                string fileName = Path.Combine(FenrobexFoldersEnum.LanguagesFolder, FenrobexEnviromentVarsEnum.LanguageFile.Value() + ".xml");
+                string fileName = Path.Combine(FenrobexFoldersEnum.LanguagesFolder.Value(), FenrobexEnviromentVarsEnum.LanguageFile.Value());
                 XDocument XMLparser = XDocument.Load(fileName);
                 List<XElement> PhrasesFile = new List<XElement>(XMLparser.Element("Language").Elements("Local"));
                 // Exactly one match is required, so a duplicated def falls back to QUERY.

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TheMovieDB;
 using System.IO;
 using System.Xml.XPath;
 
@@ -22,12 +21,13 @@ namespace GarmeVia
 
         public void AddLogEntry(string log)
         {
-           
+            _logentrys.Add(DateTime.Now + " " + log);
         }
 
         public void Flush()
         {
-            
+            File.AppendAllLines(_path, _logentrys);
+            _logentrys.Clear();
         }
 
     }

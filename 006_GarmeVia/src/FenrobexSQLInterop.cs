@@ -33,6 +33,8 @@ namespace GarmeVia
         #region CRUD
         public Boolean MovieExist(FenroBexBasicMovie Movie)
         {
+            // Contains is not turned into SQL: it reads the table and compares each row with Equals,
+            // which matches on MovieCode.
             return Table<FenroBexBasicMovie>().Contains(Movie);
         }
 
@@ -102,6 +104,7 @@ namespace GarmeVia
         #region CRUD
         public Boolean FileExist(FenroBexBasicFile File)
         {
+            // Reads the table and compares each row with Equals, which matches on FileID.
             return Table<FenroBexBasicFile>().Contains(File);
         }
 

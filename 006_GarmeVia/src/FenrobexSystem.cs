@@ -170,6 +170,19 @@ namespace GarmeVia
         
         }
         #endregion
+
+        #region Generation A: system vars by name
+        public bool VarExist(string Name) => _systemVars.Exist<string>(Name);
+        public string GetVar(string Name) => _systemVars.Get<string>(Name);
+        public void SetVar(string Name, string Value) => _systemVars.Set(Name, Value);
+        public string ImagesFolder => _systemVars.Get<string>(FenrobexFoldersEnum.ImagesFolder);
+        public string LanguageFolder => _systemVars.Get<string>(FenrobexFoldersEnum.LanguagesFolder);
+        public string LogFolder => _systemVars.Get<string>(FenrobexFoldersEnum.LogsFolder);
+        public string PluginFolders => _systemVars.Get<string>(FenrobexFoldersEnum.PluginsFolder);
+        public string StyleFolder => _systemVars.Get<string>(FenrobexFoldersEnum.SkinsFolder);
+        public string TempFolder => _systemVars.Get<string>(FenrobexFoldersEnum.TemporaryFolder);
+        public string LanguageFile => _systemVars.Get<string>(FenrobexEnviromentVarsEnum.LanguageFile);
+        #endregion
         #region Implementation
 
 

@@ -49,35 +49,3 @@ namespace GarmeVia
         NoRepeat = 0x4000
     }
 }
-namespace MediaInfoLib
-{
-    public enum InfoFileOptions
-    {
-        FileOption_Nothing = 0x00000000,
-        FileOption_NoRecursive = 0x00000001,
-        FileOption_CloseAll = 0x00000002,
-        FileOption_Max = 0x00000004
-    }
-    public enum StreamKind
-    {
-        /// <summary>
-        /// Members are numbered from 0 in declaration order, General being 0.
-        /// </summary>
-        General,
-        Video,
-        Audio,
-        Text,
-        Chapters,
-        Image,
-        Menu,
-    }
-
-    public enum InfoOptions
-    {
-        ShowInInform,
-        Support,
-        ShowInSupported,
-        TypeOfValue
-    }
-   
-}
