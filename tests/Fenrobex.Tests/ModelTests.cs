@@ -21,11 +21,7 @@ public class ModelTests
         int french = ISO639_1.GetLanguageIndex("fr");
         Assert.Equal("fr", ISO639_1.LoadLanguage(french).Code);
         Assert.Equal("French", ISO639_1.LoadLanguage(french).Country);
-    }
-
-    [Fact]
-    public void ISO639_1_gives_a_code_not_in_the_list_Other()
-    {
+        // A code not in the list is Other.
         Assert.Equal(1, ISO639_1.GetLanguageIndex("zz"));
     }
 
