@@ -127,10 +127,12 @@ namespace FENROBEX
                         if (value)
                         {
                             _ForegroundGrid.Visibility = Visibility.Visible;
-                            _listView_Titles.ItemsSource = null;
                             // A load always starts from an empty collection bound to the list, so
-                            // old entries disappear while the progress bar is shown.
+                            // old entries disappear while the progress bar is shown. It is made
+                            // before the unbinding, so the selection change that raises is ignored
+                            // and the stored index survives for the reselect.
                             _movies = new ObservableCollection<FenrobexMovie>();
+                            _listView_Titles.ItemsSource = null;
                             _listView_Titles.ItemsSource = _movies;
                             _ProgBar.Value = 0;
                         }

@@ -42,13 +42,12 @@ namespace FENROBEX
             // defaults. The managed-files screen exists from the start: Control_SelectFile reads
             // its list.
             _elements["PanelDisplayMovies"] = new Control_ImportMovies();
-            _elements["FENROBEX_searchmovies"] = new Control_SearchMovies_Prepare();
             _elements["FENROBEX_managefiles"] = new Control_HandleFiles();
 
             AddMenuButton("Movies", () => ShowElement("PanelDisplayMovies", (UserControl)_elements["PanelDisplayMovies"]));
-            AddMenuButton("Add movies", () => ShowElement("FENROBEX_searchmovies", (UserControl)_elements["FENROBEX_searchmovies"]));
+            // A new add-movies and organize screen each time: each one runs its scan once.
+            AddMenuButton("Add movies", () => ShowElement("FENROBEX_searchmovies", new Control_SearchMovies_Prepare()));
             AddMenuButton("Manage files", () => ShowElement("FENROBEX_managefiles", (UserControl)_elements["FENROBEX_managefiles"]));
-            // A new organize screen each time: each one collects the files once, when it is shown.
             AddMenuButton("Organize", () => ShowElement("FENROBEX_organizemovies", new Control_OrganizeMovies()));
             AddMenuButton("Settings", ShowSettings);
         }

@@ -150,7 +150,7 @@ namespace GarmeVia
                 ["ImageType"] = "*.jpg;*.jpeg;*.png;*.bmp",
                 ["FenroBexFileBlackList"] = "",
                 ["FenroBexMoviesBlackList"] = "",
-                ["FenroBexFileIgnore"] = "",
+                ["FenroBexFileIgnore"] = "xvid;divx;x264;h264",
                 ["FenroBex_UseLangDetector"] = "False",
                 ["FenroBex_Lang_API_KEY"] = "demo",
                 ["TMDB_APIKey"] = "",

@@ -21,13 +21,19 @@ namespace GarmeVia
 
         /// <summary>
         /// The files under Folder, subfolders included, that match one of the ';'-separated
-        /// patterns of Filter.
+        /// patterns of Filter. A folder that may not be read (a drive's System Volume Information,
+        /// the default folder being a drive) is passed over.
         /// </summary>
         public static List<string> GetFiles(string Folder, string Filter)
         {
-            return Filter.ToList(";")
-                .SelectMany(f => Directory.GetFiles(Folder, f.Trim(), SearchOption.AllDirectories))
-                .Distinct().ToList();
+            List<string> files = new List<string>();
+            try
+            {
+                files.AddRange(Filter.ToList(";").SelectMany(f => Directory.GetFiles(Folder, f.Trim())));
+                foreach (string sub in Directory.GetDirectories(Folder)) files.AddRange(GetFiles(sub, Filter));
+            }
+            catch (UnauthorizedAccessException) { }
+            return files.Distinct().ToList();
         }
 
         /// <summary>An open-file dialog filter from the video, subtitle and image types.</summary>

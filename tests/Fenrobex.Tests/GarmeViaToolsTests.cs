@@ -47,6 +47,16 @@ public class GarmeViaToolsTests
     }
 
     [Fact]
+    public void DrivePool_knows_the_drive_of_a_file_by_its_drive_id()
+    {
+        string file = Path.Combine(NewFolder(), "movie.avi");
+        File.WriteAllText(file, "");
+
+        FenrobexDrivePool pool = new FenrobexDrivePool();
+        Assert.Equal(Path.GetPathRoot(file), pool[TOOLS.GetDriveID(file)]);
+    }
+
+    [Fact]
     public void Log_Flush_writes_the_entries_to_its_file()
     {
         string folder = NewFolder();
