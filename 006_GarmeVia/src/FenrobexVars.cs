@@ -12,36 +12,24 @@ namespace GarmeVia
     /// </summary>
     public class FenrobexSystemVars
     {
-        private readonly string _path;
+        private readonly SQLiteConnection _db;
 
         public FenrobexSystemVars(string Folder, string Name)
         {
-            Directory.CreateDirectory(Folder);
-            _path = Path.Combine(Folder, Name);
-            using (var db = new SQLiteConnection(_path))
-                db.CreateTable<StoredVar>();
+            _db = new SQLiteConnection(Path.Combine(Folder, Name));
+            _db.CreateTable<StoredVar>();
         }
 
-        public bool Exist<T>(string Name)
-        {
-            using (var db = new SQLiteConnection(_path))
-                return db.Find<StoredVar>(Name) != null;
-        }
+        public bool Exist<T>(string Name) => _db.Find<StoredVar>(Name) != null;
 
         public T Get<T>(string Name)
         {
-            using (var db = new SQLiteConnection(_path))
-            {
-                StoredVar v = db.Find<StoredVar>(Name);
-                return v == null ? default(T) : (T)Convert.ChangeType(v.Value, typeof(T), CultureInfo.InvariantCulture);
-            }
+            StoredVar v = _db.Find<StoredVar>(Name);
+            return v == null ? default(T) : (T)Convert.ChangeType(v.Value, typeof(T), CultureInfo.InvariantCulture);
         }
 
-        public void Set<T>(string Name, T Value)
-        {
-            using (var db = new SQLiteConnection(_path))
-                db.InsertOrReplace(new StoredVar { Name = Name, Value = Convert.ToString(Value, CultureInfo.InvariantCulture) });
-        }
+        public void Set<T>(string Name, T Value) =>
+            _db.InsertOrReplace(new StoredVar { Name = Name, Value = Convert.ToString(Value, CultureInfo.InvariantCulture) });
 
         class StoredVar
         {
