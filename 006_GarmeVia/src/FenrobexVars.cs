@@ -71,39 +71,37 @@ namespace GarmeVia
         public string Name { get; }
         public StorageType Storage { get; }
 
-        public T Value()
+        /// <summary>The settings store that keeps the var, null for one kept in memory.</summary>
+        FenrobexSystemVars Stored
         {
-            FenrobexSystem sys = FenrobexHost.GetHost.FenroBexSystem;
-            switch (Storage)
+            get
             {
-                case StorageType.SystemVar: return sys.SystemVars.Get<T>(Name);
-                case StorageType.UserVar: return sys.UserVars.Get<T>(Name);
-                case StorageType.DynamicVar: return (T)sys.DynamicVars.Get(Name);
-                default: return (T)sys.StatusVars.Get(Name);
+                FenrobexSystem sys = FenrobexHost.GetHost.FenroBexSystem;
+                return Storage == StorageType.SystemVar ? sys.SystemVars : Storage == StorageType.UserVar ? sys.UserVars : null;
             }
         }
 
+        FenrobexDynamicVars Memory
+        {
+            get
+            {
+                FenrobexSystem sys = FenrobexHost.GetHost.FenroBexSystem;
+                return Storage == StorageType.DynamicVar ? sys.DynamicVars : sys.StatusVars;
+            }
+        }
+
+        public T Value() => Stored != null ? Stored.Get<T>(Name) : (T)Memory.Get(Name);
+
         public void Set(T Value)
         {
-            FenrobexSystem sys = FenrobexHost.GetHost.FenroBexSystem;
-            switch (Storage)
-            {
-                case StorageType.SystemVar: sys.SystemVars.Set(Name, Value); break;
-                case StorageType.UserVar: sys.UserVars.Set(Name, Value); break;
-                case StorageType.DynamicVar: sys.DynamicVars.Set(Name, Value); break;
-                default: sys.StatusVars.Set(Name, Value); break;
-            }
+            if (Stored != null) Stored.Set(Name, Value);
+            else Memory.Set(Name, Value);
         }
 
         /// <summary>Gives the default only where nothing is stored yet.</summary>
         public void Default(T Value)
         {
-            FenrobexSystem sys = FenrobexHost.GetHost.FenroBexSystem;
-            bool exists = Storage == StorageType.SystemVar ? sys.SystemVars.Exist<T>(Name)
-                        : Storage == StorageType.UserVar ? sys.UserVars.Exist<T>(Name)
-                        : Storage == StorageType.DynamicVar ? sys.DynamicVars.Exist(Name)
-                        : sys.StatusVars.Exist(Name);
-            if (!exists) Set(Value);
+            if (!(Stored?.Exist<T>(Name) ?? Memory.Exist(Name))) Set(Value);
         }
 
         public static implicit operator string(FenrobexVar<T> Var) => Var.Name;
