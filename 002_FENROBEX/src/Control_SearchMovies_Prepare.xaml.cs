@@ -305,7 +305,8 @@ namespace FENROBEX
 
         /// <summary>
         /// The movie row is only created when the movie is new. The cover is stored first, because
-        /// the movie record needs its FileID as CoverID. If saving the movie fails, the cover is
+        /// the movie record needs its FileID as CoverID; a match with no poster is added without a
+        /// cover (CoverID 0). If saving the movie fails, the cover is
         /// removed again so that no orphan file is left behind. In both failure cases the video
         /// file is not added and no outcome is reported.
         /// </summary>
@@ -314,18 +315,21 @@ namespace FENROBEX
             if (!GlobalVars.TheHost.MovieExistInDataBase(TheMovie.MovieId))
             {
                 FenroBexBasicMovie T_movieDB = TheMovie.GetFenroBexMovieClass;
-                TheMovie.Cover.DownloadOriginalFile();
-                FenroBexBasicFile T_coverDB = TheMovie.Cover.GetFenroBexImageClass();
-                T_coverDB.MovieCode = T_movieDB.MovieCode;
-                T_coverDB.FileID = GlobalVars.TheHost.AddNewFileToDataBase(T_coverDB);
-                if (T_coverDB.FileID == -1)
+                if (TheMovie.Cover.FilePath != null)
                 {
-                    return;
+                    TheMovie.Cover.DownloadOriginalFile();
+                    FenroBexBasicFile T_coverDB = TheMovie.Cover.GetFenroBexImageClass();
+                    T_coverDB.MovieCode = T_movieDB.MovieCode;
+                    T_coverDB.FileID = GlobalVars.TheHost.AddNewFileToDataBase(T_coverDB);
+                    if (T_coverDB.FileID == -1)
+                    {
+                        return;
+                    }
+                    T_movieDB.CoverID = T_coverDB.FileID;
                 }
-                T_movieDB.CoverID = T_coverDB.FileID;
                 if (!GlobalVars.TheHost.AddNewMovieToDataBase(T_movieDB))
                 {
-                    GlobalVars.TheHost.RemoveFileFromDataBase(T_coverDB.FileID);
+                    GlobalVars.TheHost.RemoveFileFromDataBase(T_movieDB.CoverID);
                     return;
                 }
                 _reporter.NewMovies.Add(TheMovie.MovieId);

@@ -40,8 +40,10 @@ namespace GarmeVia
         private string Download(string Size, string Folder)
         {
             string target = Path.Combine(Folder, Size + "_" + Path.GetFileName(FilePath));
-            using (WebClient client = new WebClient())
-                client.DownloadFile(TmdbMovie.ImageUrl + Size + FilePath, target);
+            // One already there is kept: it may be open, shown as the movie's cover.
+            if (!File.Exists(target))
+                using (WebClient client = new WebClient())
+                    client.DownloadFile(TmdbMovie.ImageUrl + Size + FilePath, target);
             return target;
         }
     }

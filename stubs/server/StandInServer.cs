@@ -97,7 +97,7 @@ public class StandInServer
             .Select(m => new JObject
             {
                 ["id"] = m["id"], ["title"] = m["title"], ["original_title"] = m["original_title"],
-                ["release_date"] = m["release_date"], ["poster_path"] = m["posters"][0],
+                ["release_date"] = m["release_date"], ["poster_path"] = m["posters"].FirstOrDefault(),
             }));
         return new JObject { ["page"] = 1, ["results"] = results, ["total_results"] = results.Count, ["total_pages"] = 1 };
     }
@@ -110,7 +110,7 @@ public class StandInServer
         {
             ["id"] = m["id"], ["title"] = m["title"], ["original_title"] = m["original_title"],
             ["release_date"] = m["release_date"], ["imdb_id"] = m["imdb_id"], ["tagline"] = m["tagline"],
-            ["poster_path"] = m["posters"][0],
+            ["poster_path"] = m["posters"].FirstOrDefault(),
             ["genres"] = new JArray(m["genres"].Select(g => new JObject { ["name"] = g })),
         };
         string[] parts = append.Split(',');
