@@ -265,8 +265,7 @@ namespace FENROBEX
                     #region Change File to Basic Normal Directions
 
                     // A file is moved when files stay on their own disk or when it already sits on
-                    // the target disk; otherwise it would need a copy across disks, which only
-                    // logs a message.
+                    // the target disk; otherwise it is copied to the target disk.
                     string accao = (_rules.KeepFileDisk || _rules.DiskID == file.DiskID) ? "Move" : "Copy";
 
 
@@ -277,46 +276,40 @@ namespace FENROBEX
                     // this line.
                     AddListBoxEntry(string.Format("To : {1}", accao, file.GetOrganizedPath()));
 
-                    if (accao == "Move")
-                    {
-                        #region Moving File
+                    #region Moving or Copying File
 
-                        // p1 is the target folder and is created if missing; p2 is the source
-                        // folder, checked after the move so it can be removed once empty.
-                        string p1 = Path.GetDirectoryName(file.GetOrganizedPath());
-                        string p2 = Path.GetDirectoryName(file.FileFullPath);
+                    // p1 is the target folder and is created if missing; p2 is the source
+                    // folder, checked after a move so it can be removed once empty.
+                    string p1 = Path.GetDirectoryName(file.GetOrganizedPath());
+                    string p2 = Path.GetDirectoryName(file.FileFullPath);
 
-                        SetDirectoryPermissions(p1);
-                        SetDirectoryPermissions(p2);
+                    SetDirectoryPermissions(p1);
+                    if (accao == "Move") SetDirectoryPermissions(p2);
 
-                        // Move File
-                        System.IO.File.Move(file.FileFullPath, file.GetOrganizedPath());
+                    // Move or copy File; a copy leaves the source where it was
+                    if (accao == "Move") System.IO.File.Move(file.FileFullPath, file.GetOrganizedPath());
+                    else System.IO.File.Copy(file.FileFullPath, file.GetOrganizedPath());
 
-                        // Change DataBase
-                        file.FilePath = file.GetOrganizedPath();
-                        // The disk ID is taken again from the new path so the catalog entry
-                        // matches where the file now lives.
-                        file.DiskID = TOOLS.GetDriveID(file.FilePath);
-                        file.UpdateInfo();
+                    // Change DataBase
+                    file.FilePath = file.GetOrganizedPath();
+                    // The disk ID is taken again from the new path so the catalog entry
+                    // matches where the file now lives.
+                    file.DiskID = TOOLS.GetDriveID(file.FilePath);
+                    file.UpdateInfo();
 
 
-                        // Delete Empty Folders
-                        // Check if any folder or files are rest
-                        DirectoryInfo deleteFolders = new DirectoryInfo(p2);
+                    // Delete Empty Folders
+                    // Check if any folder or files are rest
+                    DirectoryInfo deleteFolders = new DirectoryInfo(p2);
 
-                        // The non-recursive delete is used only when the source folder holds no
-                        // files and no subfolders, so other files in it are never lost; parent
-                        // folders are not touched.
-                        if (deleteFolders.EnumerateDirectories().Count() == 0 && deleteFolders.EnumerateFiles().Count() == 0) Directory.Delete(p2, false);
+                    // The non-recursive delete is used only when the source folder holds no
+                    // files and no subfolders, so other files in it are never lost; parent
+                    // folders are not touched.
+                    if (accao == "Move" && deleteFolders.EnumerateDirectories().Count() == 0 && deleteFolders.EnumerateFiles().Count() == 0) Directory.Delete(p2, false);
 
-                        AddListBoxEntry("SUCESS");
+                    AddListBoxEntry("SUCESS");
 
-                        #endregion
-                    }
-                    else
-                    {
-                        AddListBoxEntry("COPY PROCESS NOT IMPLEMENTED");
-                    }
+                    #endregion
                     AddListBoxEntry("-------------------");
                     SetProgress(count, ListFiles.Count);
                     #endregion
