@@ -85,6 +85,7 @@ namespace FenrobexMovieDetails
             _btn_files_add.Content = "Add".Localize();
             _btn_files_add.ApplyStyle(BuildName("MovieFiles_Button_Add"));
 
+            _btn_files_fileIndex.Content = "Index".Localize();
             _btn_files_fileIndex.ApplyStyle(BuildName("MovieFiles_Button_Index"));
 
             _btn_files_remove.Content = "Remove".Localize();
@@ -112,8 +113,10 @@ namespace FenrobexMovieDetails
             _btn_subs_add.Content = "Add".Localize();
             _btn_subs_add.ApplyStyle(BuildName("Subs_Button_Add"));
 
+            _btn_subs_fileIndex.Content = "Index".Localize();
             _btn_subs_fileIndex.ApplyStyle(BuildName("Subs_Button_Index"));
 
+            _btn_subs_language.Content = "Language".Localize();
             _btn_subs_language.ApplyStyle(BuildName("Subs_Button_Language"));
 
 
@@ -144,8 +147,15 @@ namespace FenrobexMovieDetails
                     (control as TextBox).LostFocus += checkText;
 
 
+            _listView_subtitles.SelectionChanged += OnListViewSubtitlesSelectionChanged;
             _btn_subs_fileIndex.Click += SelectSubtitleIndex;
             _btn_subs_language.Click += SelectSubtitleLanguage;
+            // Add and Remove serve both tabs.
+            _btn_subs_add.Click += AddNewMovieFile;
+            _btn_subs_remove.Click += RemoveSelectedMovieFile;
+
+            _btn_imgs_selectCover.Click += SelectImage;
+            _btn_imgs_selectBackdrop.Click += SelectImage;
 
             // Movies Tab
 
@@ -441,14 +451,29 @@ namespace FenrobexMovieDetails
             else
                 FenrobexStatusVarsEnum.SelectedFile.Set(_movieFiles[index].FileID.ToString());
 
+            _txtBox_files_movieOriginalName.Text = index == -1 ? "" : _movieFiles[index].OriginalName;
+            _txtBox_files_moviePath.Text = index == -1 ? "" : _movieFiles[index].FilePath;
+        }
+
+        void OnListViewSubtitlesSelectionChanged(object sender, RoutedEventArgs e)
+        {
+            var file = _listView_subtitles.SelectedItem as FenrobexSubtitleFile;
+
+            // Remove, index and language need a selected row, as on the files tab.
+            _btn_subs_remove.IsEnabled = file != null;
+            _btn_subs_fileIndex.IsEnabled = file != null;
+            _btn_subs_language.IsEnabled = file != null;
+
+            _txtBox_subs_moviePath.Text = file?.FilePath ?? "";
         }
 
         void RemoveSelectedMovieFile(object sender, RoutedEventArgs e)
         {
             if (_movie == null) return;
-            var index = _listView_Files.SelectedIndex;
+            // The file selected in the list of the clicked button's tab.
+            var file = (FENROBEXFile)(sender == _btn_subs_remove ? _listView_subtitles : _listView_Files).SelectedItem;
 
-            if (index == -1) return;
+            if (file == null) return;
 
 
             var options = new string[] { "Keep files", "Delete files", "Cancel" };
@@ -460,15 +485,13 @@ namespace FenrobexMovieDetails
             {
                 case 0:
 
-                    FenrobexHost.GetHost.FenroBexSystem.FilesInterop.RemoveFile(_movieFiles[index].FileID);
+                    FenrobexHost.GetHost.FenroBexSystem.FilesInterop.RemoveFile(file.FileID);
                     ReloadMovie();
                     break;
                 case 1:
 
-                    // The path is read before RemoveFile and ReloadMovie, because the reload
-                    // replaces _movieFiles and the selected entry would be gone.
-                    FileManageTools.AddToDelete(_movieFiles[index].FileFullPath);
-                    FenrobexHost.GetHost.FenroBexSystem.FilesInterop.RemoveFile(_movieFiles[index].FileID);
+                    FileManageTools.AddToDelete(file.FileFullPath);
+                    FenrobexHost.GetHost.FenroBexSystem.FilesInterop.RemoveFile(file.FileID);
                     ReloadMovie();
                     break;
                 case 2:
@@ -504,8 +527,14 @@ namespace FenrobexMovieDetails
             else
                 path = files[select - 1];
 
-            // The new video file comes after the movie's others; a path already stored is refused.
-            FenrobexHost.GetHost.FenroBexSystem.FilesInterop.AddNewFile(path, _movieFiles.Count + 1, FENROBEXFileTypes.Video, _movieCode);
+            // The type is the first of the video, subtitle and image settings (FENROBEXFileTypes 1, 2
+            // and 3) that lists the extension; a file of none of them is not added.
+            var type = Array.FindIndex(new[] { "VideoType", "SubtitleType", "ImageType" },
+                z => FenrobexHost.GetHost.FenroBexSystem.GetVar(z).IndexOf(Path.GetExtension(path).ToLower()) != -1) + 1;
+            if (type == 0) return;
+
+            // The new file comes after the movie's others of its type; a path already stored is refused.
+            FenroBexBasicFile.AddNewFenrobexBasicFile(path, (FENROBEXFileTypes)type, _movieCode);
             FenrobexHost.GetHost.FenroBexSystem.TempFiles.RemoveFile(path);
             ReloadMovie();
         }
@@ -516,24 +545,47 @@ namespace FenrobexMovieDetails
         void SelectSubtitleIndex(object sender, RoutedEventArgs e)
         {
             if (_movie == null) return;
+            var file = (FenrobexSubtitleFile)_listView_subtitles.SelectedItem;
 
             var options = new []{ "1","2","3"};
             var select = FenrobexHost.GetHost.SelectOptions("Select Subtitle Index", options);
 
-            _btn_subs_fileIndex.Content = select.ToString();
-
+            // SelectOptions returns a zero-based position, and FileIndex is one-based.
+            file.FileIndex = select + 1;
+            FenrobexHost.GetHost.FenroBexSystem.FilesInterop.UpdateFile(file);
+            ReloadMovie();
 
         }
         void SelectSubtitleLanguage(object sender, RoutedEventArgs e)
         {
             if (_movie == null) return;
+            var file = (FenrobexSubtitleFile)_listView_subtitles.SelectedItem;
 
             var _isos = new Languages_ISO639_1().GetLanguages;
 
             var _iso6391 = _isos.ToArray();
             var select = FenrobexHost.GetHost.SelectOptions("Select language", _iso6391);
-            // The returned position is used directly as an index into the language array.
-            _btn_subs_language.Content = _iso6391[select];
+            // The list runs in ISO639_1's order from its index 1 (Other), so position 0 is index 1.
+            file.ISO639_Code = select + 1;
+            FenrobexHost.GetHost.FenroBexSystem.FilesInterop.UpdateFile(file);
+            ReloadMovie();
+        }
+
+        /// <summary>Stores one of the movie's images as its cover or its backdrop, by the clicked button.</summary>
+        void SelectImage(object sender, RoutedEventArgs e)
+        {
+            if (_movie == null) return;
+            var images = _movie.ImageFiles;
+            // The option window cannot be closed without a choice.
+            if (images.Count == 0) return;
+
+            var select = FenrobexHost.GetHost.SelectOptions("Select Image".Localize(), images.Select(z => Path.GetFileName(z.FilePath)).ToArray());
+            if (sender == _btn_imgs_selectCover)
+                _movie.CoverID = images[select].FileID;
+            else
+                _movie.BackdropID = images[select].FileID;
+            FenrobexHost.GetHost.FenroBexSystem.MoviesInterop.UpdateMovie(_movie);
+            ReloadMovie();
         }
         #region INFO
         void FillDetails()

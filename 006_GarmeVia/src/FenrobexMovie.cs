@@ -33,6 +33,7 @@ namespace GarmeVia
             MovieWriters = Movie.MovieWriters;
             IMDBID = Movie.IMDBID;
             CoverID = Movie.CoverID;
+            BackdropID = Movie.BackdropID;
         }
 
         /// <summary>All the movie's files: video files as FenrobexMovieFile, subtitles as FenrobexSubtitleFile.</summary>
@@ -47,8 +48,9 @@ namespace GarmeVia
         public List<FENROBEXFile> ImageFiles => Files.Where(z => z.FileType == (int)FENROBEXFileTypes.Image).ToList();
 
         public string CoverPath => ImageFiles.FirstOrDefault(z => z.FileID == CoverID && z.IsAvaible)?.FilePath ?? NoImagePath;
-        /// <summary>An image of the movie other than its cover.</summary>
-        public string BackdropPath => ImageFiles.FirstOrDefault(z => z.FileID != CoverID && z.IsAvaible)?.FilePath ?? NoImagePath;
+        /// <summary>The chosen backdrop, else an image of the movie other than its cover.</summary>
+        public string BackdropPath => (ImageFiles.FirstOrDefault(z => z.FileID == BackdropID && z.IsAvaible)
+            ?? ImageFiles.FirstOrDefault(z => z.FileID != CoverID && z.IsAvaible))?.FilePath ?? NoImagePath;
 
         /// <summary>All its video and subtitle files are on a connected disk.</summary>
         public bool IsAvaible => MovieFiles.IsAvaible && SubtitleFiles.IsAvaible;

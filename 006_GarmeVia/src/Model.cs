@@ -38,6 +38,8 @@ namespace GarmeVia
         public string IMDBID { get; set; }
         /// <summary>FileID of the movie's cover image.</summary>
         public int CoverID { get; set; }
+        /// <summary>FileID of the movie's backdrop image; 0 when none is chosen.</summary>
+        public int BackdropID { get; set; }
 
         public static explicit operator FenroBexBasicMovie(string MovieCode) => new FenroBexBasicMovie { MovieCode = MovieCode };
 
