@@ -36,6 +36,7 @@ namespace FENROBEX
 
         private void INIElements()
         {
+            _btn_select.Content = FENROBEXLocalization.Localize("Select");
             Extensions.ApplyStyle(_Grid, "0101049");
             Extensions.ApplyStyle(_btn_select, "0101050");
             Extensions.ApplyStyle(_listView, "0101051");

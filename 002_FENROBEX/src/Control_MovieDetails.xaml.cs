@@ -60,6 +60,12 @@ namespace FENROBEX
             _lbl_title.Content = FENROBEXLocalization.Localize("Title") + ": ";
             _lbl_writers.Content = FENROBEXLocalization.Localize("Writers") + ": ";
             _lbl_year.Content = FENROBEXLocalization.Localize("Year") + ": ";
+            _btn_imdb.Content = FENROBEXLocalization.Localize("IMDb");
+            _btn_tmdb.Content = FENROBEXLocalization.Localize("TMDb");
+            _btn_reload.Content = FENROBEXLocalization.Localize("Reload");
+            _btn_select.Content = FENROBEXLocalization.Localize("Select cover");
+            _btn_add.Content = FENROBEXLocalization.Localize("Add file");
+            _btn_remove.Content = FENROBEXLocalization.Localize("Remove file");
 
             _btn_add.ApplyStyle("0101016");
             _btn_imdb.ApplyStyle("0101017");
