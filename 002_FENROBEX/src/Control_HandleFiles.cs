@@ -147,9 +147,17 @@ namespace FENROBEX
                 this.Dispatcher.BeginInvoke(DispatcherPriority.Send, (ThreadStart)delegate() { IsWaiting(true); });
 
                 var temp = new List<File2Add>();
-                foreach (string f in TOOLS.GetFiles(folder, filter))
+                try
                 {
-                    temp.Add(new File2Add(f, false));
+                    foreach (string f in TOOLS.GetFiles(folder, filter))
+                    {
+                        temp.Add(new File2Add(f, false));
+                    }
+                }
+                catch (Exception e)
+                {
+                    // A folder that cannot be listed is reported and gives no results.
+                    GlobalVars.TheHost.ReportError(new ErrorReporter { ErrorCode = "Control_HandleFiles.AsyncSearch", ErrorMessage = "Error searching files", ErrorDetails = e.ToString() });
                 }
 
                 // Results are gathered in a local list and swapped into _toAdd in one UI-thread
@@ -264,7 +272,7 @@ namespace FENROBEX
 
             public int GetHashCode(File2Add bx)
             {
-                return bx.GetHashCode();
+                return bx.FilePath.ToLower().GetHashCode();
             }
         }
 }

@@ -94,14 +94,21 @@ namespace FENROBEX
 
         /// <summary>
         /// Runs off the UI thread; every poster is downloaded before the list is shown, so the
-        /// overlay stays up for the full download.
+        /// overlay stays up for the full download. A failure is reported and the overlay hidden.
         /// </summary>
         private void LoadImagesAsync(String MovieCode)
         {
-            FenrobexWebMovie mwm = new FenrobexWebMovie(new TmdbMovie(MovieCode));
-            _imgs = new ObservableCollection<FenrobexWebImage>(mwm.Posters);
-            //DOWNLOAD FILES:
-            foreach (FenrobexWebImage WebImg in _imgs) WebImg.DownloadFiles();
+            try
+            {
+                FenrobexWebMovie mwm = new FenrobexWebMovie(new TmdbMovie(MovieCode));
+                _imgs = new ObservableCollection<FenrobexWebImage>(mwm.Posters);
+                //DOWNLOAD FILES:
+                foreach (FenrobexWebImage WebImg in _imgs) WebImg.DownloadFiles();
+            }
+            catch (Exception e)
+            {
+                GlobalVars.TheHost.ReportError(new ErrorReporter { ErrorCode = "Control_ImportImage.LoadImagesAsync", ErrorMessage = "Error loading images", ErrorDetails = e.ToString() });
+            }
 
             // The overlay and list are updated through the dispatcher because this method is not
             // on the UI thread.

@@ -67,10 +67,13 @@ namespace FENROBEX
         private void UpdateListAsync()
         {
             // This flag stops a second load from starting while one is running. It is read and set
-            // on a background thread without a lock.
-            if (_loading)
-                return;
-            _loading = true;
+            // on background threads, so under a lock.
+            lock (_loadingLock)
+            {
+                if (_loading)
+                    return;
+                _loading = true;
+            }
 
             try
             {
@@ -114,6 +117,7 @@ namespace FENROBEX
                     ErrorDetails = er.ToString(),
                     ErrorMessage = "Error loading movies"
                 });
+                SetUpdateStatus(false);
             }
             // The flag is cleared even after an error, so a later load can run.
             _loading = false;
@@ -210,6 +214,7 @@ namespace FENROBEX
         }
 
         private bool _loading = false;
+        private readonly object _loadingLock = new object();
         private Control_MovieDetails _details;
         private ObservableCollection<FenrobexMovie> _movies;
         private int _Selected;

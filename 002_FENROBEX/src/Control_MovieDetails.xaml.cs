@@ -404,28 +404,38 @@ namespace FENROBEX
         private void BtnReloadClick(object sender, RoutedEventArgs e)
         {
             SetWaitStatus(true);
-            NoArgsThread th = new NoArgsThread(ReloadMovieData);
+            // The movie is taken here, on the UI thread, so a movie loaded or unloaded meanwhile
+            // is not the one the worker changes.
+            GarmeVia.FenrobexMovie movie = _movie;
+            NoArgsThread th = new NoArgsThread(() => ReloadMovieData(movie));
             th.BeginInvoke(null, null);
         }
         /// <summary>
-        /// Runs on a worker thread; it changes the movie and writes it to the database off the UI
-        /// thread, then returns to the dispatcher to redraw.
+        /// Runs on a worker thread; it changes the given movie and writes it to the database off
+        /// the UI thread, then returns to the dispatcher to redraw, also after an error.
         /// </summary>
-        private void ReloadMovieData()
+        private void ReloadMovieData(GarmeVia.FenrobexMovie movie)
         {
-            FenrobexWebMovie webmovie = new FenrobexWebMovie(new TmdbMovie(_movie.MovieCode));
-            _movie.MovieTitle = webmovie.Title;
-            _movie.OriginalTitle = webmovie.OriginalTitle;
-            _movie.IMDBID = webmovie.Imdb_Id;
-            // List fields from the web are joined with ';' before they are stored.
-            _movie.MovieCast = webmovie.Cast.ToString(";");
-            _movie.MovieDirectors = webmovie.Director.ToString(";");
-            _movie.MovieGenres = webmovie.Genres.ToString(";");
-            _movie.MovieWriters = webmovie.Writer.ToString(";");
-            _movie.MovieYear = webmovie.Year;
-            _movie.Tagline = webmovie.Tagline;
+            try
+            {
+                FenrobexWebMovie webmovie = new FenrobexWebMovie(new TmdbMovie(movie.MovieCode));
+                movie.MovieTitle = webmovie.Title;
+                movie.OriginalTitle = webmovie.OriginalTitle;
+                movie.IMDBID = webmovie.Imdb_Id;
+                // List fields from the web are joined with ';' before they are stored.
+                movie.MovieCast = webmovie.Cast.ToString(";");
+                movie.MovieDirectors = webmovie.Director.ToString(";");
+                movie.MovieGenres = webmovie.Genres.ToString(";");
+                movie.MovieWriters = webmovie.Writer.ToString(";");
+                movie.MovieYear = webmovie.Year;
+                movie.Tagline = webmovie.Tagline;
 
-            GlobalVars.TheHost.FenroBexSystem.MoviesInterop.UpdateMovie(_movie);
+                GlobalVars.TheHost.FenroBexSystem.MoviesInterop.UpdateMovie(movie);
+            }
+            catch (Exception e)
+            {
+                GlobalVars.TheHost.ReportError(new ErrorReporter { ErrorCode = "Control_MovieDetails.ReloadMovieData", ErrorMessage = "Error reloading movie", ErrorDetails = e.ToString() });
+            }
             // SetMovie enables and disables controls, so it has to be invoked on the UI thread; it
             // also clears the wait state set by the reload button.
             this.Dispatcher.BeginInvoke(DispatcherPriority.Send, new ThreadStart(() =>

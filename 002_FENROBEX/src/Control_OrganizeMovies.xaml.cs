@@ -67,7 +67,7 @@ namespace FENROBEX
             _rules = new FENROBEXOrganizeRules();
 
             // When files must be collected onto one disk, that disk has to be connected; otherwise
-            // no scan is started and the buttons stay as they are.
+            // no scan is started and the buttons are disabled.
             if (!_rules.KeepFileDisk && !GlobalVars.TheHost.DrivePool.ContainsKey(_rules.DiskID))
             {
                 GlobalVars.TheHost.ReportError(new ErrorReporter
@@ -76,6 +76,9 @@ namespace FENROBEX
                     ErrorMessage    = "Please connect destination disk to computer",
                     ErrorDetails    = "Change diskID in settings",
                 });
+                // A later Loaded tries again.
+                _btn_start.IsEnabled    = _btn_preview.IsEnabled = false;
+                IsLoading               = false;
             }
             else
             {
@@ -144,9 +147,9 @@ namespace FENROBEX
                                 WindowControl _ctrl;
 
                                 // The duplicate prompt is a control, so it must be created on the
-                                // UI thread; this worker thread only queues it and waits for the
-                                // answer.
-                                var thedispatcher = this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate()
+                                // UI thread; this worker thread waits until it is shown (a failure
+                                // to show it is thrown here) and then for the answer.
+                                var thedispatcher = this.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate()
                                            {
                                                Control_DuplicateFile _ctrl_duplicate = new Control_DuplicateFile(theFile, file);
 
@@ -161,14 +164,15 @@ namespace FENROBEX
                                                        result  = _ctrl_duplicate.Result;
                                                        _ctrl.Close();
                                                    };
+                                               // Closing the prompt without a choice skips both files.
+                                               _ctrl.OnClosed              += (p, a) => { if (result == -1) result = 2; };
 
                                            }));
 
-                                // Spins until the prompt's OnResult handler writes result, so the
-                                // worker stays blocked until the user picks an action. Because no
-                                // other outcome writes result, closing the prompt another way
-                                // leaves this loop running.
-                                while (result == -1) { }
+                                // Waits until the prompt's OnResult or OnClosed handler writes
+                                // result, so the worker stays blocked until the prompt is answered
+                                // or closed.
+                                while (result == -1) Thread.Sleep(100);
 
                                 // Results 0, 1 and 2 match the order of the combo box entries in
                                 // Control_DuplicateFile: keep the file already listed, keep the
@@ -237,6 +241,7 @@ namespace FENROBEX
                     ErrorMessage    = "IMPOSSIBLE",
                     ErrorDetails    = e.ToString(),
                 });
+                SetLoadingStatus(false);
             }
         }
 
@@ -316,8 +321,8 @@ namespace FENROBEX
                 }
 
                 SetLoadingStatus(false);
-                // The list is cleared only after every file succeeds. If a move throws, the catch
-                // reports it and the list keeps all its entries, including the ones already moved.
+                // The list is cleared after every file succeeds. If a move throws, the catch
+                // reports it and drops the files already moved, which are organized now.
                 ListFiles.Clear();
                 #endregion
             }
@@ -329,6 +334,8 @@ namespace FENROBEX
                     ErrorMessage = "Error organizing files",
                     ErrorDetails = e.ToString(),
                 });
+                ListFiles.RemoveAll(z => z.IsOrganized);
+                SetLoadingStatus(false);
             }
         }
 
@@ -377,22 +384,34 @@ namespace FENROBEX
 
             int count = 0;
 
-            foreach (FENROBEXFile file in ListFiles)
+            try
             {
-                count++;
+                foreach (FENROBEXFile file in ListFiles)
+                {
+                    count++;
 
-                #region Change File to Basic Normal Directions
+                    #region Change File to Basic Normal Directions
 
-                string accao = (_rules.KeepFileDisk || _rules.DiskID == file.DiskID) ? "Move" : "Copy";
+                    string accao = (_rules.KeepFileDisk || _rules.DiskID == file.DiskID) ? "Move" : "Copy";
 
 
-                AddListBoxEntry("-------------------");
-                AddListBoxEntry(string.Format("File {0}/{1}", count, ListFiles.Count));
-                AddListBoxEntry(string.Format("{0} From : {1}", accao, file.FileFullPath));
-                AddListBoxEntry(string.Format("To : {1}", accao, file.GetOrganizedPath()));
-                AddListBoxEntry("-------------------");
+                    AddListBoxEntry("-------------------");
+                    AddListBoxEntry(string.Format("File {0}/{1}", count, ListFiles.Count));
+                    AddListBoxEntry(string.Format("{0} From : {1}", accao, file.FileFullPath));
+                    AddListBoxEntry(string.Format("To : {1}", accao, file.GetOrganizedPath()));
+                    AddListBoxEntry("-------------------");
 
-                #endregion
+                    #endregion
+                }
+            }
+            catch (System.Exception e)
+            {
+                GlobalVars.TheHost.ReportError(new ErrorReporter
+                {
+                    ErrorCode = "Control_OrganizeMovies.PreviewAsync",
+                    ErrorMessage = "Error previewing files",
+                    ErrorDetails = e.ToString(),
+                });
             }
             SetLoadingStatus(false);
 

@@ -98,7 +98,7 @@ namespace FENROBEX
             Thread3Params P = ProcessFilesAsync;
             // Runs the scan on a thread-pool thread through the delegate's BeginInvoke, so the UI
             // stays responsive. The result is never awaited, so exceptions are handled inside
-            // ProcessFilesAsync. Nothing here re-enables the inputs disabled above.
+            // ProcessFilesAsync, which re-enables the inputs disabled above when it ends.
             IAsyncResult result = P.BeginInvoke(_txtBox_Folder.Text, _txtBox_movies.Text, _txtBox_subtitles.Text, null, null);
         }
 
@@ -235,7 +235,7 @@ namespace FENROBEX
 
 
                 // Only reached when both passes finish. After an exception the catch block reports
-                // the error and the indeterminate bar is left running.
+                // the error instead.
                 CompleteProcess();
 
             }
@@ -247,6 +247,15 @@ namespace FENROBEX
                     ErrorMessage = "Error processing files",
                     ErrorDetails = err.ToString()
                 });
+            }
+            finally
+            {
+                // Either way the scan has ended: the bar stops and another scan can start.
+                Dispatcher.BeginInvoke(DispatcherPriority.Send, new ThreadStart(() =>
+                    {
+                        _progBar_infinite.IsIndeterminate = false;
+                        _txtBox_Folder.IsEnabled = _txtBox_movies.IsEnabled = _txtBox_subtitles.IsEnabled = _btn_setfolder.IsEnabled = _btn_start.IsEnabled = true;
+                    }));
             }
         }
 

@@ -49,15 +49,14 @@ namespace FENROBEX
         private void  Refresh()
         {
             // Timers expire on a thread pool thread, so the panel is rebuilt through the
-            // Dispatcher.
+            // Dispatcher, and the queue is only touched under its lock.
             this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(
                                            delegate
                                            {
                                                _panel.Children.Clear();
-                                               foreach (TimeSpanText txt in _fifo)
-                                               {
-                                                   _panel.Children.Add(txt.TextElem);
-                                               }
+                                               lock (_fifo)
+                                                   foreach (TimeSpanText txt in _fifo)
+                                                       _panel.Children.Add(txt.TextElem);
                                            }
                                         )
                                     );
@@ -77,8 +76,11 @@ namespace FENROBEX
             TimeSpanText txt = new TimeSpanText(tmp, GlobalVars.TheHost.SystemVars.GetVar("FenroBexToastDuration").ToDouble(), num);
             txt.OnExpire += new TimeSpanText.ExpiredHandler(OnExpire);
             // At the limit the oldest toast is dropped, so at most maxNum are shown.
-            if(_fifo.Count == maxNum) _fifo.Dequeue();
-            _fifo.Enqueue(txt);
+            lock (_fifo)
+            {
+                if(_fifo.Count == maxNum) _fifo.Dequeue();
+                _fifo.Enqueue(txt);
+            }
             Refresh();
             txt.Start();
         }
@@ -88,10 +90,13 @@ namespace FENROBEX
             TimeSpanText txt = sender as TimeSpanText;
             // Expiry removes the oldest toast, not necessarily the sender; the check only skips
             // toasts already dropped by the limit.
-            if (_fifo.Count(z => z.Index == txt.Index) > 0)
+            lock (_fifo)
             {
-                _fifo.Dequeue();
-                Refresh();
+                if (_fifo.Count(z => z.Index == txt.Index) > 0)
+                {
+                    _fifo.Dequeue();
+                    Refresh();
+                }
             }
             
         }

@@ -110,10 +110,10 @@ namespace FENROBEX
         {
             TimeSpan time = DateTime.Now.TimeOfDay;
            
-            // Uses time of day only, so across midnight the difference goes negative. For example,
-            // start at 23:59:59.000 and check at 00:00:01.000 gives about -86398000 ms, never
-            // expired.
+            // Uses time of day only, so across midnight a day is added back. For example, start
+            // at 23:59:59.000 and check at 00:00:01.000 gives 2000 ms.
             double value = time.TotalMilliseconds - _time.TotalMilliseconds;
+            if (value < 0) value += TimeSpan.FromDays(1).TotalMilliseconds;
             
             if (value >= _milliseconds) return true;
             return false;

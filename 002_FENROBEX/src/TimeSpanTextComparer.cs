@@ -9,8 +9,7 @@ namespace FENROBEX
     {
         public bool Equals(TimeSpanText b1, TimeSpanText b2)
         {
-            // Equality is by text, but GetHashCode uses the object hash, so equal texts usually
-            // land in different buckets in hashed collections.
+            // Equality is by text, and GetHashCode hashes the same text.
             if (b1.TextElem.Text == b2.TextElem.Text)
             {
                 return true;
@@ -23,7 +22,7 @@ namespace FENROBEX
 
         public int GetHashCode(TimeSpanText bx)
         {
-            return bx.GetHashCode();
+            return bx.TextElem.Text.GetHashCode();
         }
     }
 }
