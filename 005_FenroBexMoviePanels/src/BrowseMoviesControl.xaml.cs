@@ -19,7 +19,7 @@ namespace FenroBexMoviePanels
             // from XAML.
             _grid.ApplyStyle("Draderex_BrowseMoviesControl_Grid");
 
-            _listView.ApplyStyle("Draderex_ManageMoviesControl_Grid");
+            _listView.ApplyStyle("Draderex_BrowseMoviesControl_listView");
         }
     }
 }

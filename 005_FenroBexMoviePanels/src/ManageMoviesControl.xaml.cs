@@ -107,7 +107,7 @@ namespace FenroBexMoviePanels
 
         /// <summary>
         /// Runs LoadMoviesAsync on a thread-pool thread through the delegate's BeginInvoke; no
-        /// EndInvoke is called, so nothing waits for or observes its result.
+        /// EndInvoke is called, so LoadMoviesAsync reports its own errors.
         /// </summary>
         public void LoadMovies()
         {
@@ -154,8 +154,8 @@ namespace FenroBexMoviePanels
                 if (_maxItems == -1) return;
                 int NewValue = _listView.SelectedIndex - 1;
                 // Wraps from the first item to the last; with no selection (-1) the step gives -2,
-                // which is not caught here.
-                if (NewValue == -1) NewValue = _maxItems;
+                // which lands on the last item too.
+                if (NewValue < 0) NewValue = _maxItems;
                 _listView.SelectedIndex = NewValue;
             });
         }
@@ -321,27 +321,35 @@ namespace FenroBexMoviePanels
             ResetCollection();
 
             int Curr = 0;
-            // Max is read once before the loop; progress is Curr out of Max, e.g. the 3rd of 40
-            // movies shows 3/40.
-            int Max = FenrobexHost.GetHost.FenroBexSystem.MoviesInterop.Movies.Count;
-
-            foreach (FenroBexBasicMovie movie in FenrobexHost.GetHost.FenroBexSystem.MoviesInterop.Movies)
+            try
             {
-                Curr++;
-                // The wrapper is built on the worker thread, and only the collection adds are
-                // marshalled to the UI thread.
-                FenrobexMovie fenrobexMovie = new FenrobexMovie(movie);
+                // Max is read once before the loop; progress is Curr out of Max, e.g. the 3rd of 40
+                // movies shows 3/40.
+                int Max = FenrobexHost.GetHost.FenroBexSystem.MoviesInterop.Movies.Count;
 
-                this.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
-                (ThreadStart)delegate
+                foreach (FenroBexBasicMovie movie in FenrobexHost.GetHost.FenroBexSystem.MoviesInterop.Movies)
                 {
-                    // The closure captures this iteration's fenrobexMovie local, declared inside the
-                    // loop, so each queued add gets its own movie.
-                    _movies.Add(fenrobexMovie);
-                    _view.Add(fenrobexMovie);
-                });
+                    Curr++;
+                    // The wrapper is built on the worker thread, and only the collection adds are
+                    // marshalled to the UI thread.
+                    FenrobexMovie fenrobexMovie = new FenrobexMovie(movie);
 
-                SetProgressBar(Curr, Max);
+                    this.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
+                    (ThreadStart)delegate
+                    {
+                        // The closure captures this iteration's fenrobexMovie local, declared inside the
+                        // loop, so each queued add gets its own movie.
+                        _movies.Add(fenrobexMovie);
+                        _view.Add(fenrobexMovie);
+                    });
+
+                    SetProgressBar(Curr, Max);
+                }
+            }
+            catch (Exception e)
+            {
+                // Reported, and the list is shown with the movies loaded so far.
+                FenrobexHost.GetHost.ReportError(new ErrorReporter { ErrorCode = "ManageMoviesControl.LoadMoviesAsync", ErrorMessage = "Error loading movies", ErrorDetails = e.ToString() });
             }
 
             SetWaitingStatus(false);
