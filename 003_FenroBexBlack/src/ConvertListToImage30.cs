@@ -25,9 +25,8 @@ namespace FenroBexBlack
                 // Decoding at 30 pixels wide keeps memory small. The height scales to keep the
                 // aspect ratio.
                 bi.DecodePixelWidth = 30;
-                // Unlike the 90-wide converter, this uses the default cache option rather than
-                // OnLoad.
-                bi.CacheOption = BitmapCacheOption.Default;
+                // OnLoad reads the whole image during EndInit, so the file is not kept open.
+                bi.CacheOption = BitmapCacheOption.OnLoad;
                 bi.UriSource = new Uri(list[0].FileFullPath);
                 bi.EndInit();
                 return bi;
