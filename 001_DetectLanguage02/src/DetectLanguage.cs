@@ -54,8 +54,8 @@ namespace DetectLanguage02
                     LP.Add(new DetectLanguageResult(js));
                 }
                 // Refreshes the quota after each successful call, so IsLimitReach is current for
-                // the next one.
-                UpdateUserStatus();
+                // the next one; a failed refresh keeps the old figures and still returns the result.
+                try { UpdateUserStatus(); } catch { }
                 return LP;
             }
             catch
@@ -87,8 +87,8 @@ namespace DetectLanguage02
             _BytesLimit = Convert.ToInt64(Objs["daily_bytes_limit"].ToString());
             _Requests = Convert.ToInt64(Objs["requests"].ToString());
             _RequestsLimit = Convert.ToInt64(Objs["daily_requests_limit"].ToString());
-            // The limit counts as reached only when requests equal the limit exactly.
-            if (_Requests == _RequestsLimit) IsLimitReach = true; else IsLimitReach = false;
+            // The limit counts as reached once requests reach or pass it.
+            if (_Requests >= _RequestsLimit) IsLimitReach = true; else IsLimitReach = false;
         }
 
         public bool IsLimitReach
