@@ -32,8 +32,8 @@ namespace FENROBEX
             LoadControls();
             INIStyles();  
          //Event Handlers
-            Loaded += (param, param1) => { LoadControls(); };
-            _btnSave.Click += (param, param1) => { SaveData(); };
+            Loaded += (s, e) => { LoadControls(); };
+            _btnSave.Click += (s, e) => { SaveData(); };
             _btn_installStyle.Click += InstallStyle;
             
         }

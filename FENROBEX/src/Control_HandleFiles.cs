@@ -123,7 +123,7 @@ namespace FENROBEX
             {
                 // Both a filter and a folder are required; if either is empty the search does
                 // nothing.
-                if (Extensions.IsNullorEmpty(_txtBox_Filter.Text) || Extensions.IsNullorEmpty(_txtBox_folderPath.Text)) return;
+                if (_txtBox_Filter.Text.IsNullorEmpty() || _txtBox_folderPath.Text.IsNullorEmpty()) return;
                 string folder = _txtBox_folderPath.Text;
                 string filter = _txtBox_Filter.Text;
 
@@ -141,7 +141,6 @@ namespace FENROBEX
             /// </summary>
             void AsyncSearch(string folder, string filter)
             {
-                Control_HandleFiles handleinfo = this;
                 // Send priority makes the busy state apply ahead of other queued UI work, locking
                 // the inputs while the search runs.
                 this.Dispatcher.BeginInvoke(DispatcherPriority.Send, (ThreadStart)delegate() { IsWaiting(true); });
@@ -168,7 +167,7 @@ namespace FENROBEX
                     foreach (var t in temp)
                         _toAdd.Add(t);
 
-                    handleinfo.IsWaiting(false);
+                    IsWaiting(false);
                 });
             }
         #endregion

@@ -37,18 +37,18 @@ namespace FENROBEX
         private void INIElements()
         {
             _btn_select.Content = FENROBEXLocalization.Localize("Select");
-            Extensions.ApplyStyle(_Grid, "0101049");
-            Extensions.ApplyStyle(_btn_select, "0101050");
-            Extensions.ApplyStyle(_listView, "0101051");
-            Extensions.ApplyStyle(_Grid_Foreground, "0101052");
-            Extensions.ApplyStyle(_progressBar_await, "0101053");
+            _Grid.ApplyStyle("0101049");
+            _btn_select.ApplyStyle("0101050");
+            _listView.ApplyStyle("0101051");
+            _Grid_Foreground.ApplyStyle("0101052");
+            _progressBar_await.ApplyStyle("0101053");
             this._btn_select.IsEnabled = false;
         }
 
         private void INIEvents()
         {
             this._btn_select.Click += new RoutedEventHandler(this.BtnSelectedClick);
-            this._listView.SelectionChanged += new SelectionChangedEventHandler(this.ListViewSelectionXhanged);
+            this._listView.SelectionChanged += new SelectionChangedEventHandler(this.ListViewSelectionChanged);
         }
 
         private void BtnSelectedClick(object sender, RoutedEventArgs e)
@@ -58,7 +58,7 @@ namespace FENROBEX
             this.OnImageSelected(this._imgs[index]);
         }
 
-        private void ListViewSelectionXhanged(object sender, SelectionChangedEventArgs e)
+        private void ListViewSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             this._btn_select.IsEnabled = !(this._listView.SelectedIndex == -1);
         }
@@ -100,8 +100,8 @@ namespace FENROBEX
         {
             try
             {
-                FenrobexWebMovie mwm = new FenrobexWebMovie(new TmdbMovie(MovieCode));
-                _imgs = new ObservableCollection<FenrobexWebImage>(mwm.Posters);
+                FenrobexWebMovie webMovie = new FenrobexWebMovie(new TmdbMovie(MovieCode));
+                _imgs = new ObservableCollection<FenrobexWebImage>(webMovie.Posters);
                 //DOWNLOAD FILES:
                 foreach (FenrobexWebImage WebImg in _imgs) WebImg.DownloadFiles();
             }

@@ -56,8 +56,8 @@ namespace FENROBEX
 
         public void UpdateList()
         {
-            noArgs jj = UpdateListAsync;
-            jj.BeginInvoke(null, null);
+            noArgs update = UpdateListAsync;
+            update.BeginInvoke(null, null);
         }
 
         #endregion
@@ -173,9 +173,9 @@ namespace FENROBEX
             }
             else
             {
-                string drawingKey = _movies[_Selected].MovieCode;
-                _details.LoadMovie(drawingKey);
-                GlobalVars.TheHost.sv_SelectedMovie = drawingKey;
+                string movieCode = _movies[_Selected].MovieCode;
+                _details.LoadMovie(movieCode);
+                GlobalVars.TheHost.sv_SelectedMovie = movieCode;
             }
         }
 
@@ -208,8 +208,8 @@ namespace FENROBEX
             this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal,
                     new ThreadStart(delegate
                         {
-                            _ProgBar.Maximum = (double)Total;
-                            _ProgBar.Value = (double)Value;
+                            _ProgBar.Maximum = Total;
+                            _ProgBar.Value = Value;
                         }));
         }
 

@@ -218,8 +218,8 @@ namespace FENROBEX
         private bool SelectFileWinShow = false;
         private void ListViewSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            int selectecIndex = _listView.SelectedIndex;
-            if (selectecIndex == -1)
+            int selectedIndex = _listView.SelectedIndex;
+            if (selectedIndex == -1)
             {
                 _btn_remove.IsEnabled = false;
                 // The literal "NULL" is what the host receives when no file is selected.
@@ -228,7 +228,7 @@ namespace FENROBEX
             else
             {
                 _btn_remove.IsEnabled = true;
-                GlobalVars.TheHost.sv_SelectedFile = _files[selectecIndex].FileID.ToString();
+                GlobalVars.TheHost.sv_SelectedFile = _files[selectedIndex].FileID.ToString();
             }
         }
 
@@ -246,8 +246,8 @@ namespace FENROBEX
 
             // The remove button is only enabled while a row is selected, so the index is expected
             // not to be -1 here.
-            int SelectecIndex = _listView.SelectedIndex;
-            GarmeVia.FenroBexBasicFile file = _files[SelectecIndex];
+            int SelectedIndex = _listView.SelectedIndex;
+            GarmeVia.FenroBexBasicFile file = _files[SelectedIndex];
             // Removing the cover file is only allowed when another image can take its place; the
             // first other image in the list becomes the new cover.
             if (file.FileID == _movie.CoverID)

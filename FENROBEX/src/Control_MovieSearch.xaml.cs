@@ -56,11 +56,11 @@ namespace FENROBEX
             this._btnSearch.IsEnabled = false;
 
             // The style codes are keys passed to ApplyStyle; each control gets its own key.
-            GarmeVia.Extensions.ApplyStyle(this._Grid, "0101001");
-            GarmeVia.Extensions.ApplyStyle(this._txtBox_query, "0101002");
-            GarmeVia.Extensions.ApplyStyle(this._btnSelect, "0101003");
-            GarmeVia.Extensions.ApplyStyle(this._btnSearch, "0101004");
-            GarmeVia.Extensions.ApplyStyle(this._listView, "0101005");
+            this._Grid.ApplyStyle("0101001");
+            this._txtBox_query.ApplyStyle("0101002");
+            this._btnSelect.ApplyStyle("0101003");
+            this._btnSearch.ApplyStyle("0101004");
+            this._listView.ApplyStyle("0101005");
         }
 
         private void INIEvents()

@@ -149,7 +149,7 @@ namespace FENROBEX
                                 // The duplicate prompt is a control, so it must be created on the
                                 // UI thread; this worker thread waits until it is shown (a failure
                                 // to show it is thrown here) and then for the answer.
-                                var thedispatcher = this.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate()
+                                this.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate()
                                            {
                                                Control_DuplicateFile _ctrl_duplicate = new Control_DuplicateFile(theFile, file);
 
@@ -283,13 +283,13 @@ namespace FENROBEX
 
                     #region Moving or Copying File
 
-                    // p1 is the target folder and is created if missing; p2 is the source
-                    // folder, checked after a move so it can be removed once empty.
-                    string p1 = Path.GetDirectoryName(file.GetOrganizedPath());
-                    string p2 = Path.GetDirectoryName(file.FileFullPath);
+                    // The target folder is created if missing; the source folder is checked
+                    // after a move so it can be removed once empty.
+                    string targetFolder = Path.GetDirectoryName(file.GetOrganizedPath());
+                    string sourceFolder = Path.GetDirectoryName(file.FileFullPath);
 
-                    SetDirectoryPermissions(p1);
-                    if (accao == "Move") SetDirectoryPermissions(p2);
+                    SetDirectoryPermissions(targetFolder);
+                    if (accao == "Move") SetDirectoryPermissions(sourceFolder);
 
                     // Move or copy File; a copy leaves the source where it was
                     if (accao == "Move") System.IO.File.Move(file.FileFullPath, file.GetOrganizedPath());
@@ -305,12 +305,12 @@ namespace FENROBEX
 
                     // Delete Empty Folders
                     // Check if any folder or files are rest
-                    DirectoryInfo deleteFolders = new DirectoryInfo(p2);
+                    DirectoryInfo deleteFolders = new DirectoryInfo(sourceFolder);
 
                     // The non-recursive delete is used only when the source folder holds no
                     // files and no subfolders, so other files in it are never lost; parent
                     // folders are not touched.
-                    if (accao == "Move" && deleteFolders.EnumerateDirectories().Count() == 0 && deleteFolders.EnumerateFiles().Count() == 0) Directory.Delete(p2, false);
+                    if (accao == "Move" && deleteFolders.EnumerateDirectories().Count() == 0 && deleteFolders.EnumerateFiles().Count() == 0) Directory.Delete(sourceFolder, false);
 
                     AddListBoxEntry("SUCESS");
 
@@ -423,7 +423,7 @@ namespace FENROBEX
 
         private void AddListBoxEntry(string entry)
         {
-            var dispatcher = this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
+            var operation = this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
                 {
                     // Each entry is numbered with the list count before it is added, so numbering
                     // starts at 0.
@@ -433,18 +433,18 @@ namespace FENROBEX
 
             // Waits only while the queued operation is executing, not while it is still pending,
             // so the call can return before the entry is shown.
-            while (dispatcher.Status == DispatcherOperationStatus.Executing) { }
+            while (operation.Status == DispatcherOperationStatus.Executing) { }
         }
 
         private void SetProgress(int value, int max)
         {
-            var dispatcher = this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
+            var operation = this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
             {
                 _Prog_progress.Maximum  = max;
                 _Prog_progress.Value    = value;
             }));
 
-            while (dispatcher.Status == DispatcherOperationStatus.Executing) { }
+            while (operation.Status == DispatcherOperationStatus.Executing) { }
         }
 
         /// <summary>

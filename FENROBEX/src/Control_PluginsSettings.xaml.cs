@@ -48,7 +48,7 @@ namespace FENROBEX
             _btnRemove.Click += RemoveClick;
             _listView.SelectionChanged += SelectionChanged;
 
-            this.Loaded += (param0, param1) =>
+            this.Loaded += (s, e) =>
             {
                 LoadPlugins();
             };

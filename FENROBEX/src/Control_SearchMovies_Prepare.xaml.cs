@@ -81,7 +81,7 @@ namespace FENROBEX
         private void StartProcess(object sender, RoutedEventArgs e)
         {
             
-            if (Extensions.IsNullorEmpty(_txtBox_Folder.Text) || Extensions.IsNullorEmpty(_txtBox_movies.Text)) return; //return if no folder selected or movie type not set
+            if (_txtBox_Folder.Text.IsNullorEmpty() || _txtBox_movies.Text.IsNullorEmpty()) return; //return if no folder selected or movie type not set
             // Locks the inputs so the folder and filters cannot change while the worker thread
             // uses the values passed to it.
             _txtBox_Folder.IsEnabled = false;
@@ -111,17 +111,15 @@ namespace FENROBEX
                 _reporter = new ProcessReport();
                 AddListBoxEntry("Loading Movie Files...");
                 List<FilePreProcessDetails> preFilesMovie = new List<FilePreProcessDetails>();
-                if (!Extensions.IsNullorEmpty(filterMovies)) preFilesMovie = new List<FilePreProcessDetails>(GetFiles(folder, filterMovies));
+                if (!filterMovies.IsNullorEmpty()) preFilesMovie = new List<FilePreProcessDetails>(GetFiles(folder, filterMovies));
                 AddListBoxEntry("Completed");
                 int Total_Preprocessed_File_Movies = preFilesMovie.Count;
                 int Total_Preprocessed_File_Movies_Remain = Total_Preprocessed_File_Movies;
                 int Total_Preprocessed_File_Movies_Counter = 0;
                 // A single search client is shared by both the movie pass and the subtitle pass.
                 InternetInfo T_InternetInfo = new InternetInfo(TOOLS.TMDB_APIKey);
-                foreach (var PreFile in preFilesMovie)
+                foreach (var preFile in preFilesMovie)
                 {
-                    var preFile = PreFile;
-
                     AddListBoxEntry("---------------------------");
                     AddListBoxEntry("Remain Movie Files: " + Total_Preprocessed_File_Movies_Remain.ToString());
                     AddListBoxEntry("---------------------------");
@@ -185,15 +183,13 @@ namespace FENROBEX
                 // run has just added to the database.
                 AddListBoxEntry("Loading Subtitles...");
                 List<FilePreProcessDetails> preFilesSub = new List<FilePreProcessDetails>();
-                if (!Extensions.IsNullorEmpty(filterSubs)) preFilesSub = new List<FilePreProcessDetails>(GetFiles(folder, filterSubs));
+                if (!filterSubs.IsNullorEmpty()) preFilesSub = new List<FilePreProcessDetails>(GetFiles(folder, filterSubs));
                 AddListBoxEntry("Completed");
                 int Total_Preprocessed_File_Sub = preFilesSub.Count;
                 int Total_Preprocessed_File_Sub_Remain = Total_Preprocessed_File_Sub;
                 int Total_Preprocessed_File_Sub_Counter = 0;
-                foreach (var PreFile in preFilesSub)
+                foreach (var preFile in preFilesSub)
                 {
-                    var preFile = PreFile;
-                    
                     AddListBoxEntry("---------------------------");
                     AddListBoxEntry("Remain Sub Files: " + Total_Preprocessed_File_Sub_Remain.ToString());
                     AddListBoxEntry("---------------------------");
@@ -360,7 +356,7 @@ namespace FENROBEX
                 // Language index 0 is used when detection is turned off. The duplicate check below
                 // then compares against that same index.
                 int language = 0;
-                if (Extensions.ToBool(GlobalVars.TheHost.SystemVars.GetVar("FenroBex_UseLangDetector"))) language = GetLanguage(File.FilePath);
+                if (GlobalVars.TheHost.SystemVars.GetVar("FenroBex_UseLangDetector").ToBool()) language = GetLanguage(File.FilePath);
 
                 FenrobexMovie T_FenrobexMovie = new FenrobexMovie(TheMovie.MovieId);
                 if (T_FenrobexMovie.ContainsSubtitle(ISO639_1.LoadLanguage(language)))

@@ -67,13 +67,13 @@ namespace FENROBEX
             // Wraps the counter before it overflows, so toast indexes repeat only after
             // int.MaxValue messages.
             if (num == int.MaxValue) num = 0; 
-            TextBlock tmp = new TextBlock();
-            tmp.Text = text;
-            tmp.Height = 23;
-            tmp.IsHitTestVisible = false;
-            tmp.VerticalAlignment = VerticalAlignment.Bottom;
-            tmp.ApplyStyle("0101125");
-            TimeSpanText txt = new TimeSpanText(tmp, GlobalVars.TheHost.SystemVars.GetVar("FenroBexToastDuration").ToDouble(), num);
+            TextBlock textBlock = new TextBlock();
+            textBlock.Text = text;
+            textBlock.Height = 23;
+            textBlock.IsHitTestVisible = false;
+            textBlock.VerticalAlignment = VerticalAlignment.Bottom;
+            textBlock.ApplyStyle("0101125");
+            TimeSpanText txt = new TimeSpanText(textBlock, GlobalVars.TheHost.SystemVars.GetVar("FenroBexToastDuration").ToDouble(), num);
             txt.OnExpire += new TimeSpanText.ExpiredHandler(OnExpire);
             // At the limit the oldest toast is dropped, so at most maxNum are shown.
             lock (_fifo)

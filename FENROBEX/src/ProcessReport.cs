@@ -116,10 +116,8 @@ namespace FENROBEX
             _list.Items.Add("**********************");
             _list.Items.Add(string.Format("New Files Added {0}: ", FilesAdded.Count));
             cont = 0;
-            FilePreProcessDetails f;
-            foreach (FilePreProcessDetails s in FilesAdded)
+            foreach (FilePreProcessDetails f in FilesAdded)
             {
-                f = s;
                 cont++;
                 _list.Items.Add(string.Format("** File {0} **", cont));
                 _list.Items.Add(f.FilePath);
@@ -132,9 +130,8 @@ namespace FENROBEX
             _list.Items.Add("**********************");
             _list.Items.Add(string.Format("Files not Added {0}: ", FilesNotAdded.Count));
             cont = 0;
-            foreach (FilePreProcessDetails s in FilesNotAdded)
+            foreach (FilePreProcessDetails f in FilesNotAdded)
             {
-                f = s;
                 cont++;
                 _list.Items.Add(string.Format("** File {0} **", cont));
                 _list.Items.Add(f.FilePath);

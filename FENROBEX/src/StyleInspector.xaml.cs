@@ -84,12 +84,12 @@ namespace FENROBEX
         /// </summary>
         private void OnSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            int o = _listView.SelectedIndex;
-            if (o == -1) return;
-            _txt_Element.Text = _calls[o].ElementType.FullName;
-            _txt_Style.Text = _calls[o].ElementID;
+            int index = _listView.SelectedIndex;
+            if (index == -1) return;
+            _txt_Element.Text = _calls[index].ElementType.FullName;
+            _txt_Style.Text = _calls[index].ElementID;
 
-            SetElem(_calls[o]);
+            SetElem(_calls[index]);
         }
 
         /// <summary>
@@ -125,12 +125,12 @@ namespace FENROBEX
             }));
         }
 
-        void SetElem(MyInfo elem)
+        void SetElem(MyInfo info)
         {
-            SetParents(elem.Elem);
+            SetParents(info.Elem);
             // The element is often not a ContentControl, or has no content; the resulting null
             // access is caught and clears the content box.
-            try { SetContent(elem.Elem as ContentControl); }
+            try { SetContent(info.Elem as ContentControl); }
             catch { _txtcontent.Text = ""; }
         }
 

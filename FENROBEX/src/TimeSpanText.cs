@@ -139,10 +139,10 @@ namespace FENROBEX
         /// <returns>Returns int showing if is equal or not <seealso cref="System.Int32"/></returns>
         public int CompareTo(object obj)
         {
-            TimeSpanText tmp = obj as TimeSpanText;
-            // Orders by text only; comparing with a non TimeSpanText object makes tmp null and
+            TimeSpanText other = obj as TimeSpanText;
+            // Orders by text only; comparing with a non TimeSpanText object makes other null and
             // throws.
-            return _txt.Text.CompareTo(tmp.TextElem.Text);
+            return _txt.Text.CompareTo(other.TextElem.Text);
 
 
         }

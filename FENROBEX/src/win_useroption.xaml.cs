@@ -36,14 +36,14 @@ namespace FENROBEX
             MinHeight = Height;
             MinWidth = 300;
             INIStyle();
-            foreach (KeyValuePair<string, int> om in _options)
+            foreach (KeyValuePair<string, int> option in _options)
             {
                 RadioButton btn = new System.Windows.Controls.RadioButton();
-                btn.Content = om.Key;
+                btn.Content = option.Key;
                 btn.ApplyStyle("0101168");
                 // The lambda captures this loop's own button, so each handler stores the label of
                 // the radio button that was checked.
-                btn.Checked += (x, y) => { selection = btn.Content.ToString(); };
+                btn.Checked += (s, e) => { selection = btn.Content.ToString(); };
                 _Panel.Children.Add(btn);
             }
             _btn.Click += ButtonClicked;
