@@ -47,10 +47,10 @@ namespace FenroBexBlack
 
         void SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            int foo = _listView.SelectedIndex;
-            if (foo == -1) return;
+            int index = _listView.SelectedIndex;
+            if (index == -1) return;
             // List positions start at 0 but indices start at 1, so row 0 reports index 1.
-            OnIndexSelected(foo + 1);
+            OnIndexSelected(index + 1);
         }
 
         public event IndexSelected OnIndexSelected;

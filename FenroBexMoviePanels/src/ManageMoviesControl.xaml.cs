@@ -54,28 +54,28 @@ namespace FenroBexMoviePanels
         {
             OnSelectedFileChanged += new SelectedFileChangedHandler(
 
-                delegate(object param1, SelectedFileChangedArgs param2)
+                delegate(object sender, SelectedFileChangedArgs e)
                 { 
                 }
             );
 
             OnSelectedMovieChanged += new SelectedMovieChangedHandler(
 
-                delegate(object param1, SelectedMovieChangedArgs param2)
+                delegate(object sender, SelectedMovieChangedArgs e)
                 { 
                 }
             );
 
             OnLoadComplete += new CallEventHandler(
 
-                delegate(object param1)
+                delegate(object sender)
                 {
                 }
             );
 
             // Loading starts only once the control is in the visual tree, so every Loaded event
             // (for example after re-parenting) triggers a full reload.
-            this.Loaded += ((param0, param1) => this.LoadMovies());
+            this.Loaded += ((s, e) => this.LoadMovies());
 
             _listView.SelectionChanged += new SelectionChangedEventHandler(OnSelectionChange);
         }
@@ -364,7 +364,7 @@ namespace FenroBexMoviePanels
             if (Selected == -1) return;
             // SelectedIndex indexes _view directly, which holds because ItemsSource is _view and
             // it is never filtered or sorted.
-            _details.LoadMovie((_view[Selected] as FenroBexBasicMovie).MovieCode);
+            _details.LoadMovie(_view[Selected].MovieCode);
         }
 
         #endregion

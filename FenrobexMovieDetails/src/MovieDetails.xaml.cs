@@ -313,9 +313,9 @@ namespace FenrobexMovieDetails
             if (_movie == null) return;
 
             var text = (sender as TextBox).Text;
-            var _txt = (sender as TextBox).Name;
+            var textBoxName = (sender as TextBox).Name;
          
-            switch (_txt)
+            switch (textBoxName)
             {
                 case "_txt_details_title":
 
@@ -607,8 +607,8 @@ namespace FenrobexMovieDetails
                 _listBox_details_cast.Items.Add(cast);
 
             _listBox_details_genres.Items.Clear();
-            foreach (var items in _movie.MovieGenres.ToList(";"))
-                _listBox_details_genres.Items.Add(items);
+            foreach (var genre in _movie.MovieGenres.ToList(";"))
+                _listBox_details_genres.Items.Add(genre);
 
         }
         void FillImages()
