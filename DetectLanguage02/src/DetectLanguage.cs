@@ -23,7 +23,7 @@ namespace DetectLanguage02
 
         private bool _IsLimitReach = false;
 
-        /// <summary>The service's address; DETECTLANGUAGE_URL points it elsewhere (e.g. the stand-in server).</summary>
+        /// <summary>The service's address; DETECTLANGUAGE_URL points it elsewhere (e.g. a local test server).</summary>
         public static string ServiceUrl { get; set; } = Environment.GetEnvironmentVariable("DETECTLANGUAGE_URL") ?? "https://ws.detectlanguage.com/0.2/";
         
         public DetectLanguage(string ApiKey)
@@ -120,14 +120,14 @@ namespace DetectLanguage02
 
         private string FilterString(string Query)
         {
-            string Temp0 = "";
+            string CharsToRemove = "";
 
             // Collects each distinct digit or listed punctuation character once, so each is
             // removed in a single pass below.
             foreach (char ChTemp in Query.Where(e => Char.IsDigit(e) || Regex.IsMatch(e.ToString(), "^[\\/_?!.:,;+]+$")))
-                if (Temp0.IndexOf(ChTemp) == -1) Temp0 += ChTemp;
+                if (CharsToRemove.IndexOf(ChTemp) == -1) CharsToRemove += ChTemp;
 
-            foreach (char ChTemp in Temp0)
+            foreach (char ChTemp in CharsToRemove)
                 Query = Query.Replace(ChTemp.ToString(), "");
 
             // Line breaks become spaces and spaces become '+', the word separator Detect expects.

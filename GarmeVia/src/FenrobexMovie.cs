@@ -63,7 +63,7 @@ namespace GarmeVia
         public string ImdbUrl => "http://www.imdb.com/title/" + IMDBID;
         public string TheMovieDbUrl => "http://www.themoviedb.org/movie/" + MovieCode;
 
-        #region Generation A's names
+        #region Aliases
         [Ignore] public string Tagline { get => MovieTagline; set => MovieTagline = value; }
         [Ignore] public string OriginalTitle { get => MovieOriginalTitle; set => MovieOriginalTitle = value; }
         public string MovieCoverPath => CoverPath;

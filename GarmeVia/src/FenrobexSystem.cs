@@ -171,7 +171,7 @@ namespace GarmeVia
         }
         #endregion
 
-        #region Generation A: system vars by name
+        #region System vars by name
         public bool VarExist(string Name) => _systemVars.Exist<string>(Name);
         public string GetVar(string Name) => _systemVars.Get<string>(Name);
         public void SetVar(string Name, string Value) => _systemVars.Set(Name, Value);

@@ -64,7 +64,7 @@ namespace GarmeVia
         public static IHost GetHost { get; set; }
     }
 
-    /// <summary>Generation A's name for the same host.</summary>
+    /// <summary>Another name for the same host.</summary>
     public static class GlobalVars
     {
         public static IHost TheHost => FenrobexHost.GetHost;

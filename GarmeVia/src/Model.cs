@@ -5,7 +5,7 @@ using SQLite;
 namespace GarmeVia
 {
     /// <summary>
-    /// The kinds of file a movie has; generation A's names are the same values.
+    /// The kinds of file a movie has; the other names are aliases of the same values.
     /// </summary>
     public enum FENROBEXFileTypes
     {
@@ -71,7 +71,7 @@ namespace GarmeVia
         public string Language { get; set; }
 
         [Ignore] public string FileFullPath => FilePath;
-        /// <summary>Generation A's language: the ISO639_1 index of Language.</summary>
+        /// <summary>The ISO639_1 index of Language.</summary>
         [Ignore] public int ISO639_Code { get => ISO639_1.GetLanguageIndex(Language); set => Language = ISO639_1.LoadLanguage(value).Code; }
 
         /// <summary>Writes the file's columns to the database.</summary>

@@ -87,23 +87,21 @@ namespace GarmeVia
         /// </summary>
         public void CheckFiles()
         {
-            List<string> _tf = new List<string>();
+            List<string> _knownFiles = new List<string>();
             foreach (var f in _files)
             {
-                string _g = f;
-                if (FenrobexHost.GetHost.FenroBexSystem.FilesInterop.PathIndex(_g) != -1)
-                    _tf.Add(_g);
+                if (FenrobexHost.GetHost.FenroBexSystem.FilesInterop.PathIndex(f) != -1)
+                    _knownFiles.Add(f);
             }
 
             // Removal happens in a second pass because the list cannot be changed while it is
             // being enumerated.
-            foreach (var f in _tf)
+            foreach (var f in _knownFiles)
             {
-                string _g = f;
-                _files.Remove(_g);
+                _files.Remove(f);
             }
 
-            if(_tf.Count > 0)
+            if(_knownFiles.Count > 0)
                 OnSizeChange(this);
         }
 
